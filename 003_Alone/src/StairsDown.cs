@@ -1,0 +1,16 @@
+using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Graphics;
+using PixelEngine;
+using AdventureLib;
+
+namespace Alone
+{
+	public class StairsDown : Door
+	{
+		public StairsDown() : base("StairsDown")
+		{
+			ActionString = "Go Downstairs";
+			DoorSound = "Ladder";
+		}
+	}
+}

@@ -1,0 +1,24 @@
+using Microsoft.Xna.Framework;
+using PixelEngine;
+using AdventureLib;
+
+namespace AloneXmas
+{
+	/// <summary>
+	/// Basement sits one room height below the front back room.
+	/// </summary>
+	public class BackRoomBasement : InsideRoom
+	{
+		#region Public Functions
+
+		public BackRoomBasement()
+			: base("HouseFront", MovingRoom.RoomWidth * 3, MovingRoom.RoomHeight, "BackRoomBasement")
+		{
+			AddLeftExit();
+			//Adjust floor to boxes/actual basement
+			Floor = StartY - PixGame.PixelScale * 19;
+			EndMoveX = StartX + PixGame.PixelScale * 55;	
+		}
+		#endregion //Public Functions
+	}
+}
