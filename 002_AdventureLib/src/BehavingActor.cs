@@ -306,7 +306,7 @@ namespace AdventureLib
         {
             if (Item != null)
             {
-                Item.Drop(this);
+                Item.Drop(this, false);
                 Item = null;
             }
 
