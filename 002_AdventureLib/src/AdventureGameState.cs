@@ -500,6 +500,31 @@ namespace AdventureLib
 		{
 		}
 
+		/// <summary>
+		/// Trial gate: outside the trial it lets the action go on; in the trial the player is shown
+		/// the message with a purchase button, and the action is refused.
+		/// </summary>
+		public bool ShowUpsell(PixEntity entity, string message)
+		{
+			if (!PixGame.Instance.IsTrialMode)
+				return true;
+
+			if (entity == Player)
+			{
+				PixGame.Instance.PauseGame();
+				ShowPopup(message + "\n\nPurchase the full game to continue!",
+					new DialogInput[] { new DialogInput() { Text = "Continue", ButtonName = "ContinueOrBack", CloseOnInput = true, Action = PixGame.Instance.ResumeGame },
+						new DialogInput() { Text = "Purchase", ButtonName = "PurchaseGame", CloseOnInput = true, Action = PurchaseFromUpsell } });
+			}
+			return false;
+		}
+
+		void PurchaseFromUpsell()
+		{
+			PixGame.Instance.ResumeGame();
+			PixGame.Instance.PurchaseGame();
+		}
+
 		public void UpdateCamera()
 		{
 			if (PixGame.IsTouchOnly)

@@ -24,7 +24,7 @@ namespace AloneXmas
 		#region Public Functions
 
 		public BackRoomBack()
-			: base("HouseBack", -MovingRoom.RoomWidth * 3, -10000f, "BackRoomBack")
+			: base("HouseBack", -Room.RoomWidth * 3, -10000f, "BackRoomBack")
 		{
 			AddRightExit();
 

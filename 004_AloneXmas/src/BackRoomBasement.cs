@@ -12,7 +12,7 @@ namespace AloneXmas
 		#region Public Functions
 
 		public BackRoomBasement()
-			: base("HouseFront", MovingRoom.RoomWidth * 3, MovingRoom.RoomHeight, "BackRoomBasement")
+			: base("HouseFront", Room.RoomWidth * 3, Room.RoomHeight, "BackRoomBasement")
 		{
 			AddLeftExit();
 			//Adjust floor to boxes/actual basement

@@ -12,7 +12,7 @@ namespace AloneXmas
 		#region Public Functions
 
 		public BackRoomFront()
-			: base("HouseFront", MovingRoom.RoomWidth * 3, 0f, "BackRoomFront")
+			: base("HouseFront", Room.RoomWidth * 3, 0f, "BackRoomFront")
 		{
 			EndMoveX = StartX + PixGame.PixelScale * 55;	
 		}

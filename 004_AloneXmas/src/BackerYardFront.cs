@@ -12,7 +12,7 @@ namespace AloneXmas
 		#region Public Functions
 
 		public BackerYardFront()
-			: base("HouseFront", MovingRoom.RoomWidth * 3 + PixGame.PixelScale * 57, 0f, "FrontYard")
+			: base("HouseFront", Room.RoomWidth * 3 + PixGame.PixelScale * 57, 0f, "FrontYard")
 		{
 			var fence = new Fence("FrontFence", 11);
 			fence.Depth = 0.91f;

@@ -21,7 +21,7 @@ namespace AloneXmas
 		#region Public Functions
 
 		public Backyard()
-			: base("HouseBack", -MovingRoom.RoomWidth * 2, -10000f, "Backyard")
+			: base("HouseBack", -Room.RoomWidth * 2, -10000f, "Backyard")
 		{
 			AddLeftExit();
 

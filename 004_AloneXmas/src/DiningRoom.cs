@@ -16,7 +16,7 @@ namespace AloneXmas
 		#region Public Functions
 
 		public DiningRoom()
-			: base("HouseFront", MovingRoom.RoomWidth * 2, 0, "DiningRoom")
+			: base("HouseFront", Room.RoomWidth * 2, 0, "DiningRoom")
 		{
 			Clock = new GrandfatherClock();
 			Clock.X = StartX + PixGame.PixelScale * 10;

@@ -146,12 +146,4 @@ namespace AloneXmas
 			creditText.Draw();
 		}
 	}
-
-	enum EFadeState
-	{
-		In,
-		Show,
-		Out,
-		Between
-	}
 }

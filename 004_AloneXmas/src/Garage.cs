@@ -32,7 +32,7 @@ namespace AloneXmas
 		#region Public Functions
 
 		public Garage()
-			: base("HouseBack", -MovingRoom.RoomWidth, -10000f, "Garage")
+			: base("HouseBack", -Room.RoomWidth, -10000f, "Garage")
 		{
 			var car = new Car();
 			car.X = StartX + PixGame.PixelScale * 10;

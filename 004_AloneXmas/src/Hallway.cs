@@ -11,7 +11,7 @@ namespace AloneXmas
 		#region Public Functions
 
 		public Hallway()
-			: base("HouseFront", MovingRoom.RoomWidth, -MovingRoom.RoomHeight, "Hallway")
+			: base("HouseFront", Room.RoomWidth, -Room.RoomHeight, "Hallway")
 		{
 			var kittyBed = new KittyBed();
 			kittyBed.X = StartX + PixGame.PixelScale * 80;

@@ -23,7 +23,7 @@ namespace AloneXmas
 		#region Public Functions
 
 		public Kitchen()
-			: base("HouseFront", MovingRoom.RoomWidth, 0, "Kitchen")
+			: base("HouseFront", Room.RoomWidth, 0, "Kitchen")
 		{
 			// Butter: plural name, can't be split.
 			var butter = new IngredientItem("Butter", 8, 4);

@@ -18,7 +18,7 @@ namespace AloneXmas
 			AddObject(fence, 0, EndY);
 			var fence2 = new Fence("FrontFence", 19);
 			// The second fence starts one art pixel before the room's right edge.
-			AddObject(fence2, MovingRoom.RoomWidth - PixGame.PixelScale, EndY);
+			AddObject(fence2, Room.RoomWidth - PixGame.PixelScale, EndY);
 
 			var window = new OutsideWindow();
 			window.X = EndX - window.Width - PixGame.PixelScale * 15;

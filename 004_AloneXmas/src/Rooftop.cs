@@ -11,7 +11,7 @@ namespace AloneXmas
 		#region Public Functions
 
 		public RoofRight()
-			: base("HouseFront", MovingRoom.RoomWidth, -MovingRoom.RoomHeight * 2, "RoofRight")
+			: base("HouseFront", Room.RoomWidth, -Room.RoomHeight * 2, "RoofRight")
 		{
 		}
 		#endregion //Public Functions
@@ -22,7 +22,7 @@ namespace AloneXmas
 		#region Public Functions
 
 		public RoofLeft()
-			: base("HouseFront", 0, -MovingRoom.RoomHeight * 2, "RoofLeft")
+			: base("HouseFront", 0, -Room.RoomHeight * 2, "RoofLeft")
 		{
 		}
 		#endregion //Public Functions

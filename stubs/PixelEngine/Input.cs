@@ -143,6 +143,7 @@ namespace PixelEngine
 			AddMapping("MoreGames", new KeyMapping(PixInputKey.Y));
 			AddMapping("Left", new KeyMapping(PixInputKey.Left));
 			AddMapping("Right", new KeyMapping(PixInputKey.Right));
+			AddMapping("Interrupt", new KeyMapping(PixInputKey.Enter, PixInputKey.Space));
 			AddMapping("Up", new KeyMapping(PixInputKey.Up));
 			AddMapping("Down", new KeyMapping(PixInputKey.Down));
 			AddAxis("MoveLeftRight", "Left", "Right");

@@ -44,3 +44,14 @@ namespace PixelEngine
 		}
 	}
 }
+
+namespace PixelEngine
+{
+	/// <summary>The publisher's logo splash: shows its image, then sets the state it was given.</summary>
+	public class NostaticLogoState : BrarafenLogoState
+	{
+		public NostaticLogoState(string nextState, int pixelScale) : base(nextState, pixelScale, "NostaticLogo")
+		{
+		}
+	}
+}

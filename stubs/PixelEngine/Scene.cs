@@ -13,7 +13,8 @@ namespace PixelEngine
 	{
 		public PixScene Scene { get; private set; }
 
-		internal bool InScene { get; set; }
+		/// <summary>The scene that holds the object, set by the scene itself.</summary>
+		internal PixScene Owner { get; set; }
 
 		public virtual void SetScene(PixScene scene)
 		{
@@ -556,12 +557,16 @@ namespace PixelEngine
 
 		public void AddObject(PixObject obj, bool addNow)
 		{
-			if (obj.InScene && obj.Scene == this)
+			if (obj.Owner == this)
 			{
 				return;
 			}
+			if (obj.Owner != null)
+			{
+				obj.Owner.RemoveObject(obj);
+			}
 			objects.Add(obj);
-			obj.InScene = true;
+			obj.Owner = this;
 			obj.SetScene(this);
 			obj.AddedToGame();
 		}
@@ -570,7 +575,7 @@ namespace PixelEngine
 		{
 			if (objects.Remove(obj))
 			{
-				obj.InScene = false;
+				obj.Owner = null;
 				obj.RemovedFromGame();
 			}
 		}
@@ -597,7 +602,7 @@ namespace PixelEngine
 			CameraY += CameraDY * secondsElapsed;
 			foreach (PixObject obj in objects.ToArray())
 			{
-				if (obj.InScene && obj.Scene == this)
+				if (obj.Owner == this)
 				{
 					obj.Update(secondsElapsed);
 				}
@@ -719,7 +724,7 @@ namespace PixelEngine
 			foreach (PixObject obj in objects)
 			{
 				var other = obj as PixCollidableObject;
-				if (other == null || other == self || other.CollisionGroup != group || !other.CollisionEnabled || !other.InScene)
+				if (other == null || other == self || other.CollisionGroup != group || !other.CollisionEnabled || other.Owner != this)
 				{
 					continue;
 				}
