@@ -168,7 +168,7 @@ namespace PixelEngine
 		}
 	}
 
-	/// <summary>A started sound: the text screen lists it when it starts.</summary>
+	/// <summary>A started sound: the text screen lists it when it starts, unless silent.</summary>
 	public class PixSoundInstance
 	{
 		public string Name { get; private set; }
@@ -183,7 +183,10 @@ namespace PixelEngine
 			Loop = loop;
 			Volume = volume;
 			Playing = true;
-			TextScreen.PlaySound(name);
+			if (volume > 0)
+			{
+				TextScreen.PlaySound(name);
+			}
 		}
 
 		public void Stop()
