@@ -217,11 +217,7 @@ namespace PixelEngine
 			{
 				image = value;
 				base.Image = value;
-				if (value != null && animation == null)
-				{
-					width = value.Width * scale;
-					height = value.Height * scale;
-				}
+				UpdateSize();
 			}
 		}
 
@@ -231,16 +227,7 @@ namespace PixelEngine
 			set
 			{
 				animation = value;
-				if (value != null)
-				{
-					width = value.FrameWidth * scale;
-					height = value.FrameHeight * scale;
-				}
-				else if (image != null)
-				{
-					width = image.Width * scale;
-					height = image.Height * scale;
-				}
+				UpdateSize();
 			}
 		}
 
@@ -251,16 +238,22 @@ namespace PixelEngine
 			{
 				scale = value;
 				base.Scale = value;
-				if (animation != null)
-				{
-					width = animation.FrameWidth * scale;
-					height = animation.FrameHeight * scale;
-				}
-				else if (image != null)
-				{
-					width = image.Width * scale;
-					height = image.Height * scale;
-				}
+				UpdateSize();
+			}
+		}
+
+		/// <summary>The size of the animation's frame, or of the image, times the scale.</summary>
+		void UpdateSize()
+		{
+			if (animation != null)
+			{
+				width = animation.FrameWidth * scale;
+				height = animation.FrameHeight * scale;
+			}
+			else if (image != null)
+			{
+				width = image.Width * scale;
+				height = image.Height * scale;
 			}
 		}
 

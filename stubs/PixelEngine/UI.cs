@@ -272,19 +272,28 @@ namespace PixelEngine
 		}
 	}
 
-	/// <summary>Children one under the other.</summary>
-	public class VerticalStack : Dock
+	/// <summary>Children one after another; a greedy child takes the space the others leave.</summary>
+	public class StackPanel : Dock
 	{
+		readonly bool vertical;
+
+		protected StackPanel(bool vertical)
+		{
+			this.vertical = vertical;
+		}
+
 		protected override void MeasureContents(out float width, out float height)
 		{
-			width = height = 0;
+			float along = 0, across = 0;
 			foreach (UIElement child in VisibleChildren())
 			{
 				float w, h;
 				child.GetSize(out w, out h);
-				width = Math.Max(width, w);
-				height += h;
+				along += vertical ? h : w;
+				across = Math.Max(across, vertical ? w : h);
 			}
+			width = vertical ? across : along;
+			height = vertical ? along : across;
 		}
 
 		protected override void LayoutContents(float x, float y, float width, float height)
@@ -295,62 +304,42 @@ namespace PixelEngine
 			{
 				float w, h;
 				child.GetSize(out w, out h);
-				used += child.Greedy ? 0 : h;
+				used += child.Greedy ? 0 : (vertical ? h : w);
 				greedy += child.Greedy ? 1 : 0;
 			}
-			float spare = greedy > 0 ? Math.Max(0, height - used) / greedy : 0;
+			float spare = greedy > 0 ? Math.Max(0, (vertical ? height : width) - used) / greedy : 0;
 			foreach (UIElement child in VisibleChildren())
 			{
 				float w, h;
 				child.GetSize(out w, out h);
-				if (child.Greedy)
+				float size = child.Greedy ? spare : (vertical ? h : w);
+				if (vertical)
 				{
-					h = spare;
+					child.Layout(x, y, width, size);
+					y += size;
 				}
-				child.Layout(x, y, width, h);
-				y += h;
+				else
+				{
+					child.Layout(x, y, size, height);
+					x += size;
+				}
 			}
 		}
 	}
 
-	/// <summary>Children side by side.</summary>
-	public class HorizontalStack : Dock
+	/// <summary>Children one under the other.</summary>
+	public class VerticalStack : StackPanel
 	{
-		protected override void MeasureContents(out float width, out float height)
+		public VerticalStack() : base(true)
 		{
-			width = height = 0;
-			foreach (UIElement child in VisibleChildren())
-			{
-				float w, h;
-				child.GetSize(out w, out h);
-				width += w;
-				height = Math.Max(height, h);
-			}
 		}
+	}
 
-		protected override void LayoutContents(float x, float y, float width, float height)
+	/// <summary>Children side by side.</summary>
+	public class HorizontalStack : StackPanel
+	{
+		public HorizontalStack() : base(false)
 		{
-			float used = 0;
-			int greedy = 0;
-			foreach (UIElement child in VisibleChildren())
-			{
-				float w, h;
-				child.GetSize(out w, out h);
-				used += child.Greedy ? 0 : w;
-				greedy += child.Greedy ? 1 : 0;
-			}
-			float spare = greedy > 0 ? Math.Max(0, width - used) / greedy : 0;
-			foreach (UIElement child in VisibleChildren())
-			{
-				float w, h;
-				child.GetSize(out w, out h);
-				if (child.Greedy)
-				{
-					w = spare;
-				}
-				child.Layout(x, y, w, height);
-				x += w;
-			}
 		}
 	}
 
