@@ -96,6 +96,7 @@ namespace AloneXmas
 			AddSound("SantaCollapse");
             AddSound("DogHowl");
             AddSound("SleighBells");
+            AddSound("Bounce");
 				
 			// Input must be set up before the states that read it are added.
 			ConfigureInput();

@@ -153,11 +153,36 @@ namespace PixelEngine
 			}
 		}
 
+		static readonly List<UIElement> drawing = new List<UIElement>();
+
+		/// <summary>The alpha an element draws with now: its own times its parents'.</summary>
+		protected static float DrawAlpha
+		{
+			get
+			{
+				float alpha = 1f;
+				foreach (UIElement element in drawing)
+				{
+					alpha *= element.Alpha;
+				}
+				return alpha;
+			}
+		}
+
+		/// <summary>Draws the contents even at alpha 0 (a fade may raise it there); nothing shows then.</summary>
 		public void Draw()
 		{
-			if (Visible && Alpha > 0)
+			if (Visible)
 			{
-				DrawContents();
+				drawing.Add(this);
+				try
+				{
+					DrawContents();
+				}
+				finally
+				{
+					drawing.RemoveAt(drawing.Count - 1);
+				}
 			}
 		}
 
@@ -387,7 +412,7 @@ namespace PixelEngine
 
 		protected override void DrawContents()
 		{
-			if (!string.IsNullOrEmpty(Text))
+			if (!string.IsNullOrEmpty(Text) && DrawAlpha > 0)
 			{
 				TextScreen.DrawString(Text, TextScreenColor.Name(TextColor));
 			}
@@ -447,7 +472,7 @@ namespace PixelEngine
 
 		protected override void DrawContents()
 		{
-			if (Image != null && Color.A > 0)
+			if (Image != null && Color.A > 0 && DrawAlpha > 0)
 			{
 				TextScreen.DrawImage(Image.Name);
 			}
@@ -467,7 +492,7 @@ namespace PixelEngine
 
 		protected override void DrawContents()
 		{
-			if (Image != null && Color.A > 0)
+			if (Image != null && Color.A > 0 && DrawAlpha > 0)
 			{
 				TextScreen.DrawImage(Image.Name);
 			}
@@ -1080,6 +1105,13 @@ namespace PixelEngine
 		public void CloseAllPopups()
 		{
 			popups.Clear();
+		}
+
+		/// <summary>A state taken off the stack takes its popups with it.</summary>
+		public override void Stop()
+		{
+			base.Stop();
+			CloseAllPopups();
 		}
 
 		internal override void UpdateInterface(float secondsElapsed)

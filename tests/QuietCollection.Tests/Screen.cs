@@ -28,10 +28,12 @@ namespace QuietCollection.Tests
 			UnityPlayer.RunFrames(200);
 		}
 
-		/// <summary>A fresh run: scenes registered, trial on, an empty save folder.</summary>
+		/// <summary>A fresh run: no scene loaded, scenes registered, trial on, an empty save folder, the same random draws.</summary>
 		public static void Reset()
 		{
+			typeof(UnityPlayer).GetField("host", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
 			Program.RegisterScenes();
+			typeof(PixelEngine.PixGame).GetProperty("Random").SetValue(null, new PixelEngine.PixRandom(new Random(1)));
 			PixelEngine.UnityHost.IsTrialMode = true;
 			PixelEngine.UnityHost.ExitScene = null;
 			Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "QuietCollectionTests", Guid.NewGuid().ToString("N"));
