@@ -13,13 +13,19 @@ namespace QuietCollection.Tests
 		static InGame Game { get { return InGame.Instance; } }
 		static AlonePlayer Girl { get { return InGame.Instance.Player; } }
 
-		/// <summary>The menu, its second game, the intro skipped and her opening lines cut short.</summary>
-		static void Play()
+		/// <summary>The menu's second game, chosen: its intro begins.</summary>
+		static void Choose()
 		{
 			Screen.StartMenuPastLogo();
 			UnityPlayer.Press(KeyCode.DownArrow);
 			UnityPlayer.Press(KeyCode.Return);
 			UnityPlayer.RunFrames(70);
+		}
+
+		/// <summary>The game chosen, the intro skipped and her opening lines cut short.</summary>
+		static void Play()
+		{
+			Choose();
 			UnityPlayer.Press(KeyCode.Return);
 			Girl.Unfreeze();
 		}
@@ -79,6 +85,7 @@ namespace QuietCollection.Tests
 			Brother.Instance.StartWander();
 		}
 
+		/// <summary>By keys in the living room: unplugged, the bad bulb out, a new light in, plugged in.</summary>
 		static void FixTree()
 		{
 			Place("LivingRoom", 26);
@@ -94,10 +101,8 @@ namespace QuietCollection.Tests
 		[Fact]
 		public void TheIntroPlaysAKeySkipsItAndSheStartsInHerBedroom()
 		{
-			Screen.StartMenuPastLogo();
-			UnityPlayer.Press(KeyCode.DownArrow);
-			UnityPlayer.Press(KeyCode.Return);
-			UnityPlayer.RunFrames(70 + 300);
+			Choose();
+			UnityPlayer.RunFrames(300);
 			Assert.Equal("QuietXmas", UnityPlayer.SceneName);
 			Assert.True(Screen.Shows("Quiet Christmas"));
 			Assert.Equal(50, Game.Scene.CameraDY);
@@ -445,8 +450,9 @@ namespace QuietCollection.Tests
 			WalkTo("Garage", -20);
 			Assert.IsType<Garage>(Game.CurrentRoom);
 			Place("Garage", 56.5f);
-			Key(KeyCode.X);
+			Key(KeyCode.X, 90);
 			Assert.Contains("GarageDoor", TextScreen.Sounds);
+			Assert.False(Room<Garage>("Garage").GarageDoor.Open);
 			Assert.True(Screen.WaitFor(() => Room<Garage>("Garage").GarageDoor.Open, 240));
 			Assert.True(Screen.ShowsImage("GarageDoor:Open"));
 			WalkTo("Garage", -20);
@@ -585,6 +591,108 @@ namespace QuietCollection.Tests
 			Assert.True(AloneXmasGame.Instance.IsTrialMode);
 			Key(KeyCode.X);
 			Assert.True(Screen.Shows("Uh oh"));
+		}
+
+		[Fact]
+		public void InputNamesAnswerToTheirKeysAndTouchButtons()
+		{
+			Play();
+			var input = PixGame.InputManager;
+			UnityPlayer.RunFrame(KeyCode.X, KeyCode.Z);
+			Assert.True(input.WasClicked("Interact") && input.WasClicked("Item"));
+			UnityPlayer.RunFrame(KeyCode.X);
+			Assert.False(input.WasClicked("Interact"));
+			Assert.True(input.IsPressed("Interact"));
+			input.ClearPressed();
+			UnityPlayer.RunFrame(KeyCode.X);
+			Assert.False(input.IsPressed("Interact"));
+			UnityPlayer.RunFrame(KeyCode.LeftArrow);
+			Assert.Equal(-1, input.GetAxis("MoveLeftRight"));
+			Assert.True(input.WasClicked("MenuLeft"));
+			input.AddPressed("Right");
+			UnityPlayer.RunFrame();
+			Assert.Equal(1, input.GetAxis("MoveLeftRight"));
+			Assert.False(input.WasClicked("Pause") || input.WasClicked("AdvanceFrame"));
+			UnityPlayer.RunFrame(KeyCode.Home);
+			Assert.IsType<PauseMenuState>(AloneXmasGame.Instance.CurrentGameState);
+		}
+
+		[Fact]
+		public void APushedStateKeepsTheOneBelowDrawnButStillAndSetStopsThemAll()
+		{
+			Play();
+			var game = AloneXmasGame.Instance;
+			var inGame = Game;
+			var cloud = Find<Cloud>();
+			Key(KeyCode.Escape);
+			Assert.True(inGame.Active && game.Paused);
+			float cloudX = cloud.X;
+			UnityPlayer.RunFrames(10);
+			Assert.Equal(cloudX, cloud.X);
+			Assert.True(Screen.ShowsImage("Bedroom") && Screen.Shows("Resume"));
+
+			game.PopGameState();
+			Assert.Same(inGame, game.CurrentGameState);
+			UnityPlayer.RunFrames(10);
+			Assert.NotEqual(cloudX, cloud.X);
+
+			Key(KeyCode.Escape);
+			var girl = Girl;
+			game.SetGameState("InGame");
+			Assert.Same(inGame, game.CurrentGameState);
+			Assert.False(game.Paused || PauseMenuState.Instance.Active);
+			Assert.NotSame(girl, Girl);
+		}
+
+		[Fact]
+		public void ADoorToTheOtherZoneSwapsTheRoomsInTheScene()
+		{
+			Play();
+			Assert.Contains(Santa.Instance, Game.Scene.Objects);
+			Place("LivingRoom", 106);
+			Key(KeyCode.X);
+			Assert.IsType<Porch>(Girl.Room);
+			Assert.Equal(Room<Porch>("Porch").StartX + 16 * PixGame.PixelScale, Girl.X);
+			Assert.DoesNotContain(Santa.Instance, Game.Scene.Objects);
+			Assert.Contains(Room<Garage>("Garage").GarageDoor, Game.Scene.Objects);
+
+			Assert.IsType<LivingRoom>(Game.GetContainingRoom("HouseFront", 0, 100));
+			Assert.IsType<FrontYard>(Game.GetContainingRoom("HouseFront", -1, 100));
+			Assert.Null(Game.GetContainingRoom("HouseFront", 0, 336));
+		}
+
+		[Fact]
+		public void SheActsOnTheNearestOfTheHighestPriorityObjectsSheTouches()
+		{
+			Play();
+			Place("LivingRoom", 38);
+			Assert.True(Screen.Shows("Remove Bad Bulb"));
+			Place("Kitchen", 102);
+			Assert.True(Screen.Shows("Open Oven"));
+			Place("Kitchen", 107);
+			Assert.True(Screen.Shows("Open Fridge"));
+			Place("Hallway", 51);
+			Brother.Instance.Room = Girl.Room;
+			Brother.Instance.MidX = Girl.MidX;
+			Brother.Instance.Y = Girl.Y;
+			UnityPlayer.RunFrames(4);
+			Assert.True(Screen.Shows("Tickle Brother"));
+		}
+
+		[Fact]
+		public void TheIntroStepsEndByTimeOrByWhereTheCameraIs()
+		{
+			Choose();
+			UnityPlayer.RunFrames(60 * 4 - 10);
+			Assert.False(Screen.Shows("Quiet Christmas"));
+			Assert.True(Screen.WaitFor(() => Screen.Shows("Quiet Christmas"), 30));
+			Assert.True(Screen.WaitFor(() => Game.Scene.CameraDY == 0, 60 * 20));
+			Assert.Equal(AdventureLib.Room.RoomHeight - AloneXmasGame.Instance.ScreenHeight, Game.Scene.CameraY);
+			UnityPlayer.RunFrames(60 * 6 + 10);
+			Assert.True(Game.FadeLevel < 1 && Girl.Room == null);
+			UnityPlayer.RunFrames(90);
+			Assert.IsType<Bedroom>(Girl.Room);
+			Assert.True(Screen.Shows("I just want to go to bed"));
 		}
 	}
 }
