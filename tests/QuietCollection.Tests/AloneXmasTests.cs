@@ -432,6 +432,10 @@ namespace QuietCollection.Tests
 			Assert.True(Screen.WaitFor(() => Screen.Shows("Quiet Christmas"), 60 * 15));
 			Assert.Contains("SleighBells", TextScreen.Sounds);
 			Assert.False(Screen.ShowsImage("LivingRoom"));
+			Key(KeyCode.Return);
+			Assert.True(Screen.Shows("Close [Return]") && AloneXmasGame.Instance.Paused);
+			Key(KeyCode.Return);
+			Assert.False(AloneXmasGame.Instance.Paused || Screen.Shows("Close [Return]"));
 			Assert.True(Screen.WaitFor(() => Screen.Shows("Thanks for playing!"), 60 * 70));
 			Assert.False(Screen.Shows("Quiet Christmas"));
 
