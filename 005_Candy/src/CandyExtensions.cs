@@ -915,7 +915,7 @@ namespace Candy
     public class PopcornBall : WardrobeItem
     {
         bool hit = false;
-        static ObjectPool<PopcornKernel> kernelPool;
+        static PixObjectPool<PopcornKernel> kernelPool;
         static List<PopcornKernel> activeKernels = new List<PopcornKernel>();
 
         public PopcornBall()
@@ -925,7 +925,7 @@ namespace Candy
             LookAtString = "Mom only lets us eat wrapped candy.\nPlus, it's stale...";
             // Every new PopcornBall replaces the static pool, so kernels handed out by an older
             // pool are later released into the new one.
-            kernelPool = new ObjectPool<PopcornKernel>(20);
+            kernelPool = new PixObjectPool<PopcornKernel>(20);
         }
 
         public static void RemoveKernel(PopcornKernel kernel)

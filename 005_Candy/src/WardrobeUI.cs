@@ -569,7 +569,7 @@ namespace Candy
 					InGame.Instance.Player.Animation.PlaySequence ("WalkRight");
 					if (costume.IsForBrother) {
 						InGame.Instance.Player.Freeze ();
-						((MovingActor)Brother.Instance).Behavior = EActorBehavior.Stand;
+						((BehavingActor)Brother.Instance).Behavior = EActorBehavior.Stand;
 					}
 					ScriptedSequence seq = new ScriptedSequence ();
 					seq.RemoveFromSceneOnFinish = true;
