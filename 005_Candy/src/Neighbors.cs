@@ -133,7 +133,18 @@ namespace Candy
 		public override void AddedToGame()
 		{
 			base.AddedToGame();
-			Visible = Searching;
+			if (Searching)
+			{
+				StandInYard();
+			}
+		}
+
+		/// <summary>Out in the yard, away from his door, looking for his dog.</summary>
+		void StandInYard()
+		{
+			Visible = true;
+			X = Room.StartX + PixGame.PixelScale * 90;
+			Y = Room.FloorMid - Height;
 		}
 
 		public override void Update(float secondsElapsed)
@@ -158,7 +169,7 @@ namespace Candy
 				PixSaveState.SetBool("DogCatChase", true);
 				PixSaveState.Save();
 				Dog.ChaseCat();
-				Visible = true;
+				StandInYard();
 				SayText("Mr. Pickles!\nCome back here!", 3f);
 				callSeconds = 6f;
 			}

@@ -44,7 +44,8 @@ namespace Candy
 
 		public OutsideWindow Window { get; private set; }
 
-		float secondsToKid = 3f;
+		float secondsToKid = 2f;
+		Kid kid;
 
 		public FrontYard()
 			: base("HouseFront", -Room.RoomWidth, 0, "FrontYard", true)
@@ -74,14 +75,14 @@ namespace Candy
 		{
 			base.Update(secondsElapsed);
 
-			if (!PixSaveState.HasKey("PumpkinOnTable") || Kid.Active)
+			if (!PixSaveState.HasKey("PumpkinOnTable") || RoomObjects.Contains(kid))
 				return;
 
 			secondsToKid -= secondsElapsed;
 			if (secondsToKid < 0)
 			{
 				secondsToKid = 15f;
-				Kid kid = new Kid(Mom);
+				kid = new Kid(Mom);
 				AddObject(kid, -kid.Width, FloorMid);
 			}
 		}
@@ -175,24 +176,25 @@ namespace Candy
 	}
 
 	/// <summary>
-	/// Mr. Roberts' yard: his scarecrow wears a cowboy hat, and the crows sitting on it won't let
-	/// anyone near it unless something better draws them away.
+	/// Mr. Roberts' yard: crows sit on his scarecrow, whose cowboy hat is out of reach from the
+	/// ground; his gate carries a sign.
 	/// </summary>
 	public class Neighbor2FrontYard : CandyRoom
 	{
 		List<Crow> crows = new List<Crow>();
-
-		public bool CrowsOnScarecrow
-		{
-			get { return crows.Exists(c => c.Perched); }
-		}
 
 		public Neighbor2FrontYard()
 			: base("HouseFront", -Room.RoomWidth * 4, 0, "Neighbor2FrontYard", true)
 		{
 			AddRightExit();
 
-			Scarecrow scarecrow = new Scarecrow(this);
+			SimpleItemContainer scarecrow = new SimpleItemContainer("Scarecrow");
+			scarecrow.Name = "Scarecrow";
+			scarecrow.LookAtString = "Mr. Scarecrow. The crows\nlike to sit on him.";
+			// The hat sits on his head, out of reach from the ground.
+			scarecrow.ItemYOffset = PixGame.PixelScale * 8;
+			scarecrow.AcceptsItems = false;
+			scarecrow.Depth = 0.6f;
 			AddObject(scarecrow, PixGame.PixelScale * 20, FloorBack);
 			InGame.Instance.PutIn(scarecrow, new CowboyHat());
 			for (int i = 0; i < 3; i++)
@@ -226,39 +228,10 @@ namespace Candy
 		}
 	}
 
-	public class Scarecrow : SimpleItemContainer
-	{
-		Neighbor2FrontYard yard;
-
-		public Scarecrow(Neighbor2FrontYard yard)
-			: base("Scarecrow")
-		{
-			this.yard = yard;
-			Name = "Scarecrow";
-			LookAtString = "Mr. Scarecrow. The crows\nlike to sit on him.";
-			// The hat sits on his head, out of reach from the ground.
-			ItemYOffset = PixGame.PixelScale * 8;
-			AcceptsItems = false;
-			Depth = 0.6f;
-		}
-
-		public override bool RemoveItem(InventoryItem item, bool force)
-		{
-			if (yard.CrowsOnScarecrow)
-			{
-				AdventureGameState.Instance.Player.SayText("Those crows won't let\nme near the hat!");
-				return false;
-			}
-			return base.RemoveItem(item, force);
-		}
-	}
-
 	public class Crow : RoomObject
 	{
 		float targetX, targetY;
 		bool flying;
-
-		public bool Perched { get; private set; }
 
 		public Crow()
 		{
@@ -268,7 +241,6 @@ namespace Candy
 			Animation.AddMirroredSequence("FlyRight", "FlyLeft");
 			Animation.AddSequence("Peck", new int[] { 0, 3 }, 3f, true);
 			Depth = 0.2f;
-			Perched = true;
 		}
 
 		public void FlyTo(float x, float floor)
@@ -276,7 +248,6 @@ namespace Candy
 			targetX = x;
 			targetY = floor - Height;
 			flying = true;
-			Perched = false;
 			Animation.PlaySequence(targetX < X ? "FlyLeft" : "FlyRight");
 		}
 
@@ -319,6 +290,7 @@ namespace Candy
 			Name = "Rubber Band";
 			LookAtString = "A rubber band hangs\nfrom the porch roof.";
 			Open = true;
+			MaxItemWidth = PixGame.PixelScale * 10;
 			EquilibriumLength = PixGame.PixelScale * 14;
 		}
 
@@ -381,13 +353,10 @@ namespace Candy
 		/// <summary>The water pistol is out in the world (dropped, or taken out of the wardrobe).</summary>
 		public static bool PistolInWorld { get; set; }
 
-		/// <summary>A kid is in the yard.</summary>
-		public static bool Active { get; private set; }
-
 		Mom mom;
 		float waitSeconds = -1f;
 		bool leaving;
-		float speed = PixGame.PixelScale * 15;
+		float speed = PixGame.PixelScale * 25;
 
 		public Kid(Mom mom)
 		{
@@ -401,13 +370,6 @@ namespace Candy
 			LookAtString = "Another trick-or-treater.";
 			Depth = 0.25f;
 			DX = speed;
-			Active = true;
-		}
-
-		public override void RemovedFromGame()
-		{
-			base.RemovedFromGame();
-			Active = false;
 		}
 
 		public override void Update(float secondsElapsed)

@@ -122,6 +122,8 @@ namespace Candy
 
 		void Close()
 		{
+			// The key that closes it must not also open the pause menu.
+			PixGame.InputManager.ClearPressed();
 			PixGame.Instance.ResumeGame();
 			InGame.Instance.ClosePopup();
 		}

@@ -12,29 +12,31 @@ namespace QuietCollection.Tests
 		static InGame Game { get { return InGame.Instance; } }
 		static Candy.Player Girl { get { return Game.Player; } }
 
-		/// <summary>From the menu: the fourth game; its intro skipped, her first line said.</summary>
-		static void Start()
+		/// <summary>From the menu: the fourth game; its intro skipped (after its title), her first line said.</summary>
+		static void Start(bool title = false)
 		{
 			Screen.StartMenuPastLogo();
 			UnityPlayer.Press(KeyCode.UpArrow);
 			UnityPlayer.Press(KeyCode.Return);
 			UnityPlayer.RunFrames(70);
+			Assert.True(!title || WaitFor("Candy, Please!", 300));
 			UnityPlayer.Press(KeyCode.Return);
-			UnityPlayer.RunFrames(250);
+			Assert.True(WaitFor("It's Halloween!", 60));
+			UnityPlayer.RunFrames(300);
 		}
 
 		/// <summary>The girl at an object of a room, as if she had walked there.</summary>
-		static T At<T>(string roomName) where T : RoomObject
+		static T At<T>(string roomName, string name = null) where T : RoomObject
 		{
 			Room room = Game.GetRoom(roomName);
 			Girl.Room = room;
 			Game.SetRoom(room);
-			T target = Game.Scene.Objects.OfType<T>().First(o => o.Room == room);
+			T target = Game.Scene.Objects.OfType<T>().First(o => o.Room == room && (name == null || o.Name == name));
 			Girl.X = target.MidX - Girl.Width / 2;
 			Girl.Y = room.FloorMid - Girl.Height;
 			Girl.Stop();
 			Game.MoveCameraInstantly = true;
-			UnityPlayer.RunFrames(2);
+			UnityPlayer.RunFrames(4);
 			return target;
 		}
 
@@ -47,7 +49,7 @@ namespace QuietCollection.Tests
 		static T Hold<T>(T item) where T : InventoryItem
 		{
 			Girl.Item = item;
-			UnityPlayer.RunFrames(2);
+			UnityPlayer.RunFrames(4);
 			return item;
 		}
 
@@ -66,32 +68,40 @@ namespace QuietCollection.Tests
 			return Screen.WaitFor(() => Shows(text), frames);
 		}
 
+		/// <summary>Walks one way, opening the side doors that stop her, until she is in the room.</summary>
+		static void WalkTo(string name, KeyCode key)
+		{
+			Room room = Game.GetRoom(name);
+			for (int i = 0; i < 900 && Game.CurrentRoom != room; i++)
+			{
+				UnityPlayer.RunFrame(key);
+				if (Girl.DX == 0 && Shows("Open Door"))
+				{
+					Press(KeyCode.X);
+				}
+			}
+			InRoom(name);
+		}
+
 		[Fact]
 		public void TheGirlWalksThroughTheHouseAndOutToTheNeighbours()
 		{
-			Start();
+			Start(true);
 			InRoom("Bedroom");
 			Assert.True(Screen.ShowsImage("Girl:WalkRight"));
-
-			UnityPlayer.RunFrames(60, KeyCode.RightArrow);
-			Press(KeyCode.X);
-			UnityPlayer.RunFrames(80, KeyCode.RightArrow);
-			InRoom("Hallway");
-
+			WalkTo("Hallway", KeyCode.RightArrow);
 			At<StairsDown>("Hallway");
-			Press(KeyCode.X, 60);
+			Assert.True(Shows("Go Downstairs"));
+			Press(KeyCode.X);
 			InRoom("Kitchen");
+			WalkTo("LivingRoom", KeyCode.LeftArrow);
+			WalkTo("FrontYard", KeyCode.LeftArrow);
+			WalkTo("PeabodyFrontYard", KeyCode.LeftArrow);
+			WalkTo("NeighborFrontYard", KeyCode.LeftArrow);
+			WalkTo("Neighbor2FrontYard", KeyCode.LeftArrow);
 			UnityPlayer.RunFrames(120, KeyCode.LeftArrow);
-			Press(KeyCode.X);
-			UnityPlayer.RunFrames(200, KeyCode.LeftArrow);
-			InRoom("LivingRoom");
-			UnityPlayer.RunFrames(200, KeyCode.LeftArrow);
-			Press(KeyCode.X);
-			UnityPlayer.RunFrames(260, KeyCode.LeftArrow);
-			InRoom("PeabodyFrontYard");
-			Assert.True(Screen.ShowsImage("NeighborDoor"));
+			Assert.True(Screen.ShowsImage("Scarecrow"));
 		}
-
 
 		[Fact]
 		public void TheWardrobeKeepsCombinesAndGivesBackItemsButOnlyWhatFits()
@@ -228,6 +238,292 @@ namespace QuietCollection.Tests
 			Costume.GetCostume("Cowboy").PutOn();
 			Press(KeyCode.X);
 			Assert.True(Shows("I think we've gotten as much\ncandy as we can from here."));
+		}
+
+		[Fact]
+		public void ThePumpkinIsCarvedWithTheSerratedKnifeAndStaysOnTheEndTable()
+		{
+			Start();
+			Pumpkin pumpkin = At<Pumpkin>("Kitchen");
+			Press(KeyCode.X);
+			Assert.True(Shows("With what?"));
+			Hold(new SerratedKnife());
+			Press(KeyCode.X);
+			Assert.True(Shows("Carve the Pumpkin"));
+			Assert.True(PixGame.Instance.Paused);
+			Press(KeyCode.Return);
+			Press(KeyCode.RightArrow);
+			Press(KeyCode.DownArrow);
+			Press(KeyCode.Return);
+			Press(KeyCode.Return);
+			Assert.True(Shows("Knife at 1, 1 - 2 carved"));
+			Press(KeyCode.Escape);
+			Assert.False(PixGame.Instance.Paused);
+			Assert.True(pumpkin.IsCarved);
+			Assert.Equal(PixColor.White, pumpkin.OverlayImage.GetData()[1 + pumpkin.OverlayImage.Width]);
+
+			Girl.Item = null;
+			Press(KeyCode.Z);
+			Assert.Same(pumpkin, Girl.Item);
+			EndTable table = At<EndTable>("LivingRoom");
+			Assert.True(Shows("Put Pumpkin on table"));
+			Press(KeyCode.Z);
+			Assert.Same(table, pumpkin.Container);
+			Assert.True(PixSaveState.HasKey("PumpkinOnTable"));
+			Press(KeyCode.Z);
+			Assert.True(Shows("I should leave it.\nIt looks good here."));
+			Assert.Null(Girl.Item);
+		}
+
+		[Fact]
+		public void WithThePumpkinOutMomGivesTrickOrTreatersCandyAndOneDropsAWaterPistol()
+		{
+			Start();
+			Pumpkin pumpkin = Pumpkin.Instance;
+			At<EndTable>("LivingRoom");
+			Hold(pumpkin.Pickup(Girl));
+			Press(KeyCode.Z);
+			At<Mom>("FrontYard");
+			Assert.True(WaitFor("Trick or treat!"));
+			Assert.True(Shows("Happy Halloween!"));
+			Assert.True(Screen.ShowsImage("Mom:GiveCandy"));
+			Assert.True(WaitFor("Thank you!"));
+			Assert.True(Kid.PistolInWorld);
+			UnityPlayer.RunFrames(60);
+			WaterPistol pistol = At<WaterPistol>("FrontYard");
+			Assert.True(Shows("Take Water Pistol"));
+			Press(KeyCode.Z);
+			Assert.Same(pistol, Girl.Item);
+		}
+
+		[Fact]
+		public void ARubberSpiderHungOnTheBandBouncesWhenPulledAndScaresAKid()
+		{
+			Start();
+			PixSaveState.SetBool("PumpkinOnTable", true);
+			HangingBand band = At<HangingBand>("FrontYard");
+			Spider spider = Hold(new Spider());
+			Assert.True(Shows("Hang Rubber Spider on Band"));
+			Press(KeyCode.Z);
+			Assert.Same(spider, band.Item);
+			Assert.True(Screen.ShowsImage("SpiderHanging:Down"));
+			Assert.True(Shows("Pull Rubber Spider"));
+			Assert.True(WaitFor("Trick or treat!"));
+			Press(KeyCode.X);
+			Assert.True(spider.DY < 0);
+			Assert.True(WaitFor("AAAAAAH!", 20));
+			Assert.Contains("Scream", TextScreen.Sounds);
+			Assert.True(Shows("Hey! No scaring the\ntrick-or-treaters!"));
+			Assert.True(Mom.TreatusInterruptus);
+
+			Press(KeyCode.Z);
+			Assert.Same(spider, Girl.Item);
+			Assert.Null(spider.Animation);
+		}
+
+		[Fact]
+		public void TheRCCarWearsTheSpiderOrTheBatAndDrivesAround()
+		{
+			Start();
+			RCCarAsItem car = At<RCCarAsItem>("BedroomBrother");
+			Press(KeyCode.X);
+			Assert.True(Shows("It's fun to drive around."));
+			Assert.True(Screen.ShowsImage("RCCar:DriveRight"));
+			Press(KeyCode.X);
+			Hold(new Spider());
+			Assert.True(Shows("Put Rubber Spider on Car"));
+			Press(KeyCode.Z);
+			Assert.Equal("Remote Controlled Spider", car.Name);
+			Assert.Null(Girl.Item);
+			Hold(new Bat());
+			Press(KeyCode.Z);
+			Assert.Equal("Remote Controlled Bat", car.Name);
+			Assert.True(PixSaveState.HasKey("BatOnCar") && !PixSaveState.HasKey("SpiderOnCar"));
+			Assert.Contains(Game.Scene.Objects.OfType<Spider>(), spider => spider.Room == car.Room);
+
+			float x = car.X;
+			Press(KeyCode.X);
+			Assert.True(Screen.ShowsImage("RCBat:DriveRight"));
+			UnityPlayer.RunFrames(30, KeyCode.RightArrow);
+			Press(KeyCode.X);
+			Assert.True(car.X > x + PixGame.PixelScale * 5);
+			Assert.Same(Girl, Game.CameraFocusEntity);
+		}
+
+		[Fact]
+		public void TheCrowbarPriesTheSignOffTheGate()
+		{
+			Start();
+			NoTrespassingSign sign = At<NoTrespassingSign>("Neighbor2FrontYard");
+			Press(KeyCode.Z);
+			Assert.True(Shows("It is nailed to the gate."));
+			Hold(new ScrewDriver());
+			Assert.True(Shows("Pry Sign off of Gate"));
+			Press(KeyCode.Z);
+			Assert.True(Shows("It's a Screwdriver,\nnot a nailpuller."));
+			Hold(new CrowBar());
+			Press(KeyCode.Z);
+			Assert.True(Shows("Who would want to\ntrespass anyway?"));
+			Assert.Null(sign.Container);
+			Girl.Item = null;
+			UnityPlayer.RunFrames(60);
+			At<NoTrespassingSign>("Neighbor2FrontYard");
+			Press(KeyCode.Z);
+			Assert.Same(sign, Girl.Item);
+		}
+
+		[Fact]
+		public void FromTheHayBaleTheScarecrowsHatIsInReach()
+		{
+			Start();
+			SimpleItemContainer scarecrow = At<SimpleItemContainer>("Neighbor2FrontYard", "Scarecrow");
+			Assert.False(Shows("Take Cowboy Hat"));
+			SturdyHayBale bale = At<SturdyHayBale>("Neighbor2FrontYard");
+			Press(KeyCode.Z);
+			Assert.Same(bale, Girl.Item);
+			Girl.Item = null;
+			bale.Drop(scarecrow.MidX - bale.Width / 2, scarecrow.Y, scarecrow.Room);
+			UnityPlayer.RunFrames(30);
+			At<SturdyHayBale>("Neighbor2FrontYard");
+			Assert.True(Shows("Climb on Hay Bale"));
+			Press(KeyCode.X);
+			Assert.True(Shows("Take Cowboy Hat"));
+			Press(KeyCode.Z);
+			Assert.IsType<CowboyHat>(Girl.Item);
+			Assert.True(Shows("Climb down"));
+			Press(KeyCode.X);
+			Assert.Equal(scarecrow.Room.FloorMid, Girl.BoundingBox.Bottom);
+		}
+
+		[Fact]
+		public void APopcornBallCrumblesAndTheCrowsFlyDownToPeck()
+		{
+			Start();
+			At<SturdyHayBale>("Neighbor2FrontYard");
+			Assert.True(Screen.ShowsImage("Crow:Perch"));
+			UnityPlayer.RunFrames(40, KeyCode.RightArrow);
+			Hold(new PopcornBall());
+			Press(KeyCode.Z, 60);
+			Assert.Contains("Crow", TextScreen.Sounds);
+			Assert.Contains(Game.Scene.Objects, o => o is PopcornKernel);
+			UnityPlayer.RunFrames(120);
+			Assert.True(Screen.ShowsImage("Crow:Peck"));
+			Assert.False(Screen.ShowsImage("Crow:Perch"));
+		}
+
+		[Fact]
+		public void MrPeabodysVoiceOnTheRecorderBringsHisDogHomeAndHeGivesCandyAgain()
+		{
+			Start();
+			At<PeabodyDoorbell>("PeabodyFrontYard");
+			Press(KeyCode.X);
+			Assert.True(WaitFor("Oh my! A Girl!"));
+			Assert.True(WaitFor("Mr. Pickles!\nCome back here!"));
+			Assert.True(PixSaveState.HasKey("DogCatChase"));
+			Costume.GetCostume("Witch").PutOn();
+			Costume.GetCostume("Ghost").PutOn();
+			Press(KeyCode.X);
+			Assert.True(Shows("We're not getting any more\ncandy here until Mr. Pickles turns up."));
+
+			At<VoiceRecorder>("BedroomParents");
+			Press(KeyCode.Z);
+			Assert.True(Shows("Record [R]"));
+			Peabody peabody = At<Peabody>("PeabodyFrontYard");
+			Brother.Instance.Behavior = EActorBehavior.Stand;
+			Assert.True(Screen.WaitFor(() => !peabody.Speaking, 300));
+			Press(KeyCode.R);
+			Assert.True(Shows("Recording..."));
+			TextScreen.Sounds.Clear();
+			Assert.True(Screen.WaitFor(() => TextScreen.Sounds.Contains("Click"), 900));
+
+			MrPickles dog = At<MrPickles>("Backyard");
+			Assert.True(Screen.ShowsImage("Dog:Bark"));
+			Press(KeyCode.P);
+			Assert.True(Shows("\"Here, Mr. Pickles!\nCome home, boy!\""));
+			Assert.True(PixSaveState.HasKey("ReturnedPickles"));
+			Assert.Same(Game.GetRoom("PeabodyFrontYard"), dog.Room);
+
+			At<PeabodyDoorbell>("PeabodyFrontYard");
+			Press(KeyCode.X);
+			Assert.True(WaitFor("Oh my! A Witch!"));
+		}
+
+		[Fact]
+		public void HouseholdThingsOpenSwitchAndLetHerThrough()
+		{
+			Start();
+			Fridge fridge = At<Fridge>("Kitchen");
+			Assert.True(Shows("Open Fridge"));
+			Press(KeyCode.X);
+			Assert.True(fridge.Open && Shows("Take Popcorn Ball"));
+			Press(KeyCode.X);
+			Assert.False(fridge.Open);
+
+			Sink sink = At<Sink>("Kitchen");
+			Press(KeyCode.X);
+			Assert.True(sink.On && Shows("Turn Water off"));
+			Assert.Contains("Faucet", TextScreen.Sounds);
+			Press(KeyCode.X);
+			Assert.False(sink.On);
+
+			At<InsideWindow>("LivingRoom");
+			Press(KeyCode.X);
+			Assert.True(Shows("Climb Through Window"));
+			Press(KeyCode.X);
+			InRoom("FrontYard");
+
+			At<SideWindow>("BackRoomFront");
+			Press(KeyCode.X);
+			Press(KeyCode.X);
+			InRoom("BackerYardFront");
+
+			Garage garage = (Garage)Game.GetRoom("Garage");
+			At<WallSwitch>("Garage");
+			Press(KeyCode.X, 150);
+			Assert.True(garage.GarageDoor.Open);
+			Assert.Contains("GarageDoor", TextScreen.Sounds);
+			UnityPlayer.RunFrames(200, KeyCode.LeftArrow);
+			InRoom("Backyard");
+
+			PaintingFamily painting = At<PaintingFamily>("LivingRoom");
+			for (int i = 0; i < 300000 && painting.Animation.CurrentSequence.Name == "Normal"; i++)
+			{
+				painting.Update(1 / 60f);
+			}
+			Assert.Equal("Wink", painting.Animation.CurrentSequence.Name);
+		}
+
+		[Fact]
+		public void AfterTheLastVisitTheyEatTheirCandyThenTheCreditsAndTheGameOverPopup()
+		{
+			Start();
+			PixSaveState.SetInt("RobertsNumVisits", 3);
+			PixSaveState.SetInt("PeabodyNumVisits", 3);
+			PixSaveState.SetInt("SarahNumVisits", 2);
+			At<CandyDoorbell>("NeighborFrontYard");
+			Press(KeyCode.X);
+			Assert.True(WaitFor("That's all the candy on\nthe street!", 900));
+			Assert.True(Screen.WaitFor(() => Screen.ShowsImage("GirlEatingCandy:EatCandyRight"), 600));
+			Assert.True(Screen.ShowsImage("BrotherEatingCandy:EatCandyLeft"));
+			UnityPlayer.RunFrames(60);
+			Assert.True(Game.PixelParticleSystem.Count > 0);
+			Assert.True(Screen.WaitFor(() => Screen.ShowsImage("GirlEatingCandy:SleepRight"), 600));
+			Assert.True(WaitFor("Candy, Please!", 600));
+			Assert.True(WaitFor("Thanks for playing!", 1800));
+			Press(KeyCode.Return);
+			Assert.True(Shows("Main Menu"));
+		}
+
+		[Fact]
+		public void ThePauseMenuLeadsBackToTheCollectionsMenu()
+		{
+			Start();
+			Press(KeyCode.Escape);
+			Assert.True(Shows("Resume [yellow]"));
+			Press(KeyCode.UpArrow);
+			Assert.True(Shows("Main Menu [yellow]"));
+			Press(KeyCode.Return, 5);
+			Assert.Equal("MainMenu", UnityPlayer.SceneName);
 		}
 	}
 }
