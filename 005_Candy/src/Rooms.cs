@@ -23,7 +23,7 @@ namespace Candy
 
 		public override PixColor LightColor
 		{
-			get { return PixColor.White * LightLevel; }
+			get { return new PixColor(LightLevel, LightLevel, LightLevel, 1f); }
 		}
 
 		public CandyRoom(string zone, float startX, float startY, string backdropName, bool outside)

@@ -25,13 +25,13 @@ namespace QuietCollection.Tests
 			UnityPlayer.RunFrames(300);
 		}
 
-		/// <summary>The girl at an object of a room, as if she had walked there.</summary>
+		/// <summary>The girl at an object (of this very type) of a room, as if she had walked there.</summary>
 		static T At<T>(string roomName, string name = null) where T : RoomObject
 		{
 			Room room = Game.GetRoom(roomName);
 			Girl.Room = room;
 			Game.SetRoom(room);
-			T target = Game.Scene.Objects.OfType<T>().First(o => o.Room == room && (name == null || o.Name == name));
+			T target = Game.Scene.Objects.OfType<T>().First(o => o.GetType() == typeof(T) && o.Room == room && (name == null || o.Name == name));
 			Girl.X = target.MidX - Girl.Width / 2;
 			Girl.Y = room.FloorMid - Girl.Height;
 			Girl.Stop();
@@ -170,6 +170,7 @@ namespace QuietCollection.Tests
 			Brother.Instance.Room = Girl.Room;
 			Brother.Instance.X = Girl.X;
 			Brother.Instance.Y = Girl.Room.FloorMid - Brother.Instance.Height;
+			Brother.Instance.Behavior = EActorBehavior.Stand;
 			Press(KeyCode.X);
 			Press(KeyCode.Z);
 			Assert.True(Shows("No Costume"));
@@ -322,9 +323,10 @@ namespace QuietCollection.Tests
 		}
 
 		[Fact]
-		public void TheRCCarWearsTheSpiderOrTheBatAndDrivesAround()
+		public void TheRCCarWearsTheSpiderOrTheBatAndScaresATrickOrTreater()
 		{
 			Start();
+			PixSaveState.SetBool("PumpkinOnTable", true);
 			RCCarAsItem car = At<RCCarAsItem>("BedroomBrother");
 			Press(KeyCode.X);
 			Assert.True(Shows("It's fun to drive around."));
@@ -341,12 +343,16 @@ namespace QuietCollection.Tests
 			Assert.True(PixSaveState.HasKey("BatOnCar") && !PixSaveState.HasKey("SpiderOnCar"));
 			Assert.Contains(Game.Scene.Objects.OfType<Spider>(), spider => spider.Room == car.Room);
 
-			float x = car.X;
+			Hold(car.Pickup(Girl));
+			At<Mom>("FrontYard");
+			Assert.True(WaitFor("Trick or treat!"));
+			Press(KeyCode.Z, 30);
+			At<RCCarAsItem>("FrontYard");
 			Press(KeyCode.X);
 			Assert.True(Screen.ShowsImage("RCBat:DriveRight"));
-			UnityPlayer.RunFrames(30, KeyCode.RightArrow);
+			UnityPlayer.RunFrames(40, KeyCode.LeftArrow);
+			Assert.True(Shows("AAAAAAH!"));
 			Press(KeyCode.X);
-			Assert.True(car.X > x + PixGame.PixelScale * 5);
 			Assert.Same(Girl, Game.CameraFocusEntity);
 		}
 
@@ -524,6 +530,98 @@ namespace QuietCollection.Tests
 			Assert.True(Shows("Main Menu [yellow]"));
 			Press(KeyCode.Return, 5);
 			Assert.Equal("MainMenu", UnityPlayer.SceneName);
+		}
+
+		/// <summary>Opens the wardrobe's items with these in it, marks the ones given by position and combines.</summary>
+		static void Combine(WardrobeItem[] items, params int[] marked)
+		{
+			foreach (WardrobeItem item in items)
+			{
+				Wardrobe.WardrobeUI.AddItem(item);
+			}
+			Press(KeyCode.X);
+			Press(KeyCode.Return);
+			for (int i = 0; i < items.Length; i++)
+			{
+				if (marked.Contains(i))
+					Press(KeyCode.Return);
+				Press(KeyCode.RightArrow);
+			}
+			Press(KeyCode.Z);
+		}
+
+		[Theory]
+		[InlineData("No items selected!")]
+		[InlineData("Combine Santa Hat\nwith what?", 0)]
+		[InlineData("That doesn't make sense!", 0, 3)]
+		[InlineData("Almost! I'm just missing\none component!", 1, 2)]
+		[InlineData("I'm on the right track, but there\nis something here I don't need.", 1, 2, 3)]
+		[InlineData("A witch in a Santa Hat?\nThe hat should be black.", 0, 1, 2)]
+		public void WardrobeCombinationsThatMakeNothingSaySoAndUseNothingUp(string message, params int[] marked)
+		{
+			Start();
+			At<Wardrobe>("Bedroom");
+			Combine(new WardrobeItem[] { new SantaHat(), new Broom(), new BlackCoat(), new Scissors(), new FishingMag() }, marked);
+			Assert.True(Shows(message));
+			Press(KeyCode.Return);
+			Assert.DoesNotContain(new[] { "Santa Hat", "Broom", "Black Coat", "Scissors", "Fishing Monthly" }, name => PixSaveState.HasKey("Removed" + name));
+		}
+
+		[Fact]
+		public void TheWardrobeAndWhatWasMadeOutlastLeavingTheGameButNotARestart()
+		{
+			Start();
+			At<Wardrobe>("Bedroom");
+			Combine(new WardrobeItem[] { Game.Scene.Objects.OfType<SantaHat>().First(), new BlackPaint() }, 0, 1);
+			Press(KeyCode.Return);
+			Press(KeyCode.Escape);
+			Press(KeyCode.Escape);
+			Press(KeyCode.UpArrow);
+			Press(KeyCode.Return, 5);
+			Assert.Equal("MainMenu", UnityPlayer.SceneName);
+
+			UnityPlayer.RunFrames(30);
+			UnityPlayer.Press(KeyCode.UpArrow);
+			UnityPlayer.Press(KeyCode.Return);
+			UnityPlayer.RunFrames(70);
+			UnityPlayer.Press(KeyCode.Return);
+			UnityPlayer.RunFrames(5);
+			Assert.Empty(Game.Scene.Objects.OfType<SantaHat>());
+			At<Wardrobe>("Bedroom");
+			Press(KeyCode.X);
+			Press(KeyCode.Return);
+			Assert.True(Shows("Black Spray Paint"));
+			Press(KeyCode.RightArrow);
+			Assert.True(Shows("Black Hat"));
+			Press(KeyCode.Escape);
+
+			Press(KeyCode.Escape);
+			Press(KeyCode.DownArrow);
+			Press(KeyCode.DownArrow);
+			Assert.True(Shows("Restart [yellow]"));
+			Press(KeyCode.Return);
+			Press(KeyCode.Y, 5);
+			Assert.Single(Game.Scene.Objects.OfType<SantaHat>());
+			Assert.False(PixSaveState.HasKey("InWardrobeBlack Hat"));
+		}
+
+		[Fact]
+		public void InTrialTheParentsAndTheBrothersRoomsAreForTheFullGame()
+		{
+			Screen.Reset();
+			Application.LoadLevel("CandyPlease");
+			UnityPlayer.RunFrames(5);
+			UnityPlayer.Press(KeyCode.Return);
+			UnityPlayer.RunFrames(5);
+			SideDoor door = At<SideDoor>("Hallway");
+			Press(KeyCode.X);
+			Assert.True(Shows("Uh oh - you can't go in there"));
+			Assert.False(door.Open);
+			Press(KeyCode.Return);
+			At<Door>("Hallway");
+			Press(KeyCode.X);
+			Assert.True(Shows("Uh oh - you can't go in there"));
+			InRoom("Hallway");
 		}
 	}
 }
