@@ -153,36 +153,18 @@ namespace PixelEngine
 			}
 		}
 
-		static readonly List<UIElement> drawing = new List<UIElement>();
+		/// <summary>The product of the alphas of the elements being drawn: what is drawn at 0 is not seen.</summary>
+		protected static float DrawAlpha = 1f;
 
-		/// <summary>The alpha an element draws with now: its own times its parents'.</summary>
-		protected static float DrawAlpha
-		{
-			get
-			{
-				float alpha = 1f;
-				foreach (UIElement element in drawing)
-				{
-					alpha *= element.Alpha;
-				}
-				return alpha;
-			}
-		}
-
-		/// <summary>Draws the contents even at alpha 0 (a fade may raise it there); nothing shows then.</summary>
+		/// <summary>A visible element draws its contents, even at alpha 0 (it may be fading in).</summary>
 		public void Draw()
 		{
 			if (Visible)
 			{
-				drawing.Add(this);
-				try
-				{
-					DrawContents();
-				}
-				finally
-				{
-					drawing.RemoveAt(drawing.Count - 1);
-				}
+				float outer = DrawAlpha;
+				DrawAlpha *= Alpha;
+				DrawContents();
+				DrawAlpha = outer;
 			}
 		}
 
@@ -401,7 +383,7 @@ namespace PixelEngine
 
 		protected override void DrawContents()
 		{
-			if (!string.IsNullOrEmpty(Text) && DrawAlpha > 0)
+			if (DrawAlpha > 0 && !string.IsNullOrEmpty(Text))
 			{
 				TextScreen.DrawString(Text, TextScreenColor.Name(TextColor));
 			}
