@@ -18,8 +18,6 @@ namespace QuietCollection.Tests
 			Reset();
 			typeof(QuietCollectionGame).GetField("PlayedIntro", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
 			UnityPlayer.LoadScene("MainMenu");
-			// A scene already running takes one more frame to give way.
-			UnityPlayer.RunFrame();
 			UnityPlayer.RunFrame();
 		}
 
