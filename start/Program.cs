@@ -10,6 +10,7 @@ public static class Program
 	public static void RegisterScenes()
 	{
 		UnityPlayer.RegisterScene("MainMenu", typeof(MainMenuUnityHost));
+		UnityPlayer.RegisterScene("VacationVexation", typeof(VacationUnityHost));
 	}
 
 	public static int Main()

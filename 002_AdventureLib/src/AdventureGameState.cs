@@ -269,6 +269,11 @@ namespace AdventureLib
 			currentRoom = null;
 		}
 
+		public void FadeIn()
+		{
+			FadeIn(1f);
+		}
+
 		public void FadeIn(float seconds)
 		{
 			screenFade.FadeIn(seconds);

@@ -15,6 +15,11 @@ namespace AdventureLib
 
 		public virtual string Name { get; set; }
 
+		/// <summary>
+		/// The player of the game that is running.
+		/// </summary>
+		protected AdventurePlayer Player { get { return AdventureGameState.Instance.Player; } }
+
 		private string shortName;
 		public virtual string ShortName { get { return this.shortName ?? this.Name; } set { this.shortName = value; } }
 

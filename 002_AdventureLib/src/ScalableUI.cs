@@ -23,3 +23,11 @@ namespace AdventureLib
 		}
 	}
 }
+
+namespace AdventureLib.Utility
+{
+	// Imported by game files; the library keeps no helpers here yet.
+	internal static class Namespace
+	{
+	}
+}

@@ -163,7 +163,7 @@ namespace Vacation
             // A fade level of 0 is taken as the end of the fade-out, and play returns to InGame.
             if (AdventureGameState.Instance.FadeLevel == 0)
             {
-                PixGame.Instance.PushGameState("InGame");
+                PixGame.Instance.SetGameState("InGame");
             }
         }
     }

@@ -290,9 +290,9 @@ namespace Vacation
                 HiScores[i].Name = "";
                 HiScores[i].IsPlayerScore = false;
                 PixSaveState.TryGetInt(shortName + i + "Score",
-                                out HiScores[i].Score);
+                                ref HiScores[i].Score);
                 PixSaveState.TryGetString(shortName + i + "Name",
-                                out HiScores[i].Name);
+                                ref HiScores[i].Name);
                 PixSaveState.TryGetBool(shortName + i + "IsPlayerScore",
                                 out HiScores[i].IsPlayerScore);
             }

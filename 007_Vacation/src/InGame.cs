@@ -3,6 +3,7 @@ using System.Linq;
 using PixelEngine;
 using Microsoft.Xna.Framework;
 using AdventureLib;
+using Cloud = AloneXmas.Cloud;
 
 namespace Vacation
 {
@@ -426,7 +427,7 @@ namespace Vacation
 			// is the column along the street and the second is the floor level, so "-2" rooms sit
 			// one floor above their base room.
 			AddRoom("Ocean", new Ocean("MainStreet", 0, 0));
-			AddRoom("Ocean-2", new MainStreetRoom("MainStreet", 0, 1));
+			AddRoom("Ocean-2", new MainStreetRoom("MainStreet", 0, 1, "Ocean-2"));
 
 			AddRoom("Pier", new Pier("MainStreet", 1, 0));
 			AddRoom("Pier-2", new Pier_2("MainStreet", 1, 1));

@@ -81,6 +81,7 @@ namespace Vacation
             AddSound("CoinInsert");
             AddSound("DoorUnlock");
             AddSound("PhoneDial");
+            AddSound("Click");
             
             ArcadeGameState.ArcadePixelScale = 2;
             // The arcade particle system uses the arcade scale, not the main PixelScale, and holds
@@ -168,19 +169,6 @@ namespace Vacation
         public override void Update(float secondsElapsed)
         {
             base.Update(secondsElapsed);
-
-            // The one Pause input toggles between pause and resume.
-            if (PixGame.InputManager.WasClicked("Pause"))
-            {
-                if (Paused)
-                {
-                    ResumeGame();
-                }
-                else
-                {
-                    PauseGame();
-                }
-            }
         }
 
         public override void DrawImages()

@@ -24,6 +24,10 @@ namespace PixelEngine
 			A = (byte)Math.Clamp(a, 0, 255);
 		}
 
+		public PixColor(float r, float g, float b) : this(r, g, b, 1f)
+		{
+		}
+
 		public PixColor(float r, float g, float b, float a)
 			: this((int)(r * 255 + 0.5f), (int)(g * 255 + 0.5f), (int)(b * 255 + 0.5f), (int)(a * 255 + 0.5f))
 		{
@@ -290,6 +294,19 @@ namespace PixelEngine
 			int value = 0;
 			TryGetInt(key, ref value);
 			return value;
+		}
+
+		/// <summary>Reads the save file again, dropping what was not saved.</summary>
+		public static void Load()
+		{
+			FilePath = filePath;
+		}
+
+		/// <summary>The value, or false when the key is missing.</summary>
+		public static bool TryGetBool(string key, out bool value)
+		{
+			value = GetBool(key);
+			return HasKey(key);
 		}
 
 		public static bool TryGetInt(string key, ref int value)

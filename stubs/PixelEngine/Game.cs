@@ -250,6 +250,8 @@ namespace PixelEngine
 		public Rectangle TitleSafeArea { get { return new Rectangle(0, 0, ScreenWidth, ScreenHeight); } }
 		public PixColor BackgroundColor { get; set; }
 		public float SecondsElapsed { get; private set; }
+		/// <summary>Seconds since the game started.</summary>
+		public float TotalSecondsElapsed { get; private set; }
 		public PixUI UserInterface { get; private set; }
 		public bool Paused { get; private set; }
 		public bool IsTrialMode { get { return UnityHost.IsTrialMode; } }
@@ -279,6 +281,7 @@ namespace PixelEngine
 		public void RunFrame(float secondsElapsed)
 		{
 			SecondsElapsed = secondsElapsed;
+			TotalSecondsElapsed += secondsElapsed;
 			InputManager.Update(secondsElapsed);
 			Update(secondsElapsed);
 			sceneDrawn = false;
@@ -304,6 +307,12 @@ namespace PixelEngine
 
 		public virtual void Draw()
 		{
+			DrawImages();
+		}
+
+		/// <summary>Every state on the stack draws, bottom first.</summary>
+		public virtual void DrawImages()
+		{
 			foreach (PixGameState state in stateStack.ToArray())
 			{
 				state.DrawState();
@@ -320,6 +329,16 @@ namespace PixelEngine
 		}
 
 		public virtual void LostControl()
+		{
+		}
+
+		/// <summary>The platform's user signed out (no platform sign-in here: never called).</summary>
+		public virtual void UserSignedOut()
+		{
+		}
+
+		/// <summary>The program is closing.</summary>
+		public virtual void Exiting()
 		{
 		}
 
@@ -451,6 +470,29 @@ namespace PixelEngine
 		public void RemoveObject(PixObject obj)
 		{
 			Scene.RemoveObject(obj);
+		}
+
+		/// <summary>The enabled objects of a collision group in the current scene, as they are now.</summary>
+		public List<PixCollidableObject> GetCollisionGroup(string group)
+		{
+			return Scene.GetCollisionGroup(group);
+		}
+
+		/// <summary>The entity of a group nearest to another, within a distance, or null.</summary>
+		public PixEntity FindClosest(PixEntity from, string group, float maxDistance)
+		{
+			PixEntity best = null;
+			float bestDistance = maxDistance;
+			foreach (PixCollidableObject obj in Scene.GetCollisionGroup(group))
+			{
+				var entity = obj as PixEntity;
+				if (entity != null && entity != from && from.GetDistance(entity) <= bestDistance)
+				{
+					best = entity;
+					bestDistance = from.GetDistance(entity);
+				}
+			}
+			return best;
 		}
 
 		public void RemoveAllObjectsExcept(PixObject keep)

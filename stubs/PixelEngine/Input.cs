@@ -147,7 +147,7 @@ namespace PixelEngine
 			AddMapping("Up", new KeyMapping(PixInputKey.Up));
 			AddMapping("Down", new KeyMapping(PixInputKey.Down));
 			AddAxis("MoveLeftRight", "Left", "Right");
-			AddAxis("MoveUpDown", "Up", "Down");
+			AddAxis("MoveUpDown", "Down", "Up");
 		}
 
 		/// <summary>Reads the keys and touch buttons for this frame.</summary>

@@ -57,6 +57,48 @@ namespace PixelEngine
 		public bool DrawAbsolute { get; set; }
 
 		float? fixedWidth, fixedHeight;
+		protected PixScene scene;
+		protected Rectangle srcRectangle;
+
+		public PixDrawable()
+		{
+		}
+
+		public PixDrawable(PixImage image)
+		{
+			Image = image;
+		}
+
+		public PixDrawable(string imageName) : this(PixGame.Instance.GetImage(imageName))
+		{
+		}
+
+		/// <summary>The scene it draws in; subclasses may point it at another.</summary>
+		public new PixScene Scene
+		{
+			get { return scene; }
+		}
+
+		public override void SetScene(PixScene scene)
+		{
+			base.SetScene(scene);
+			this.scene = scene;
+		}
+
+		/// <summary>The part of the image drawn; setting it sets the drawn size.</summary>
+		public Rectangle SrcRectangle
+		{
+			get { return srcRectangle; }
+			set
+			{
+				srcRectangle = value;
+				if (!value.IsEmpty)
+				{
+					Width = value.Width;
+					Height = value.Height;
+				}
+			}
+		}
 
 		/// <summary>The image's size times the scale, unless set.</summary>
 		public virtual float Width
@@ -80,12 +122,30 @@ namespace PixelEngine
 		}
 	}
 
+	/// <summary>A nine-patch image stretched over its Width and Height.</summary>
+	public class NinePatchDrawable : PixDrawable
+	{
+		public NinePatchDrawable(PixImage image)
+		{
+			Image = image;
+		}
+	}
+
 	/// <summary>A string drawn in the default font.</summary>
 	public class PixText : PixDrawable
 	{
 		readonly System.Text.StringBuilder text = new System.Text.StringBuilder();
 
 		public PixFont Font { get; set; }
+
+		public PixText()
+		{
+		}
+
+		public PixText(string text)
+		{
+			Text = text;
+		}
 
 		public string Text
 		{
@@ -150,14 +210,18 @@ namespace PixelEngine
 			Image = image;
 		}
 
+		/// <summary>The size of one frame, for a mask made from an animation (0: the whole image).</summary>
+		public int FrameWidth { get; set; }
+		public int FrameHeight { get; set; }
+
 		public int Width
 		{
-			get { return Image.Width - MaskOffsetX; }
+			get { return FrameWidth > 0 ? FrameWidth : Image.Width - MaskOffsetX; }
 		}
 
 		public int Height
 		{
-			get { return Image.Height - MaskOffsetY; }
+			get { return FrameHeight > 0 ? FrameHeight : Image.Height - MaskOffsetY; }
 		}
 
 		public bool IsSolid(int x, int y)
@@ -169,6 +233,9 @@ namespace PixelEngine
 	/// <summary>An object with a bounding box that joins a collision group.</summary>
 	public class PixCollidableObject : PixDrawable
 	{
+		protected PixMask mask;
+		protected float width, height;
+
 		public string CollisionGroup { get; private set; }
 		public float CollisionPriority { get; set; } = 0.5f;
 		public virtual bool CollisionEnabled { get; set; } = true;
@@ -181,6 +248,24 @@ namespace PixelEngine
 		public virtual Rectangle BoundingBox
 		{
 			get { return new Rectangle((int)X, (int)Y, (int)Width, (int)Height); }
+		}
+
+		public PixMask Mask
+		{
+			get { return mask; }
+			set { mask = value; }
+		}
+
+		public override float Width
+		{
+			get { return width; }
+			set { width = value; }
+		}
+
+		public override float Height
+		{
+			get { return height; }
+			set { height = value; }
 		}
 
 		/// <summary>The box a mask covers on this object, or its bounding box.</summary>
@@ -197,7 +282,6 @@ namespace PixelEngine
 	/// <summary>A game object: an image or an animation that moves by DX, DY and gravity.</summary>
 	public class PixEntity : PixCollidableObject
 	{
-		protected float width, height;
 		PixImage image;
 		PixAnimation animation;
 		float scale = 1f;
@@ -205,8 +289,6 @@ namespace PixelEngine
 		public float DX { get; set; }
 		public float DY { get; set; }
 		public float Gravity { get; set; }
-		public Rectangle SrcRectangle { get; set; }
-		public PixMask Mask { get; set; }
 		/// <summary>Drawn flipped left to right.</summary>
 		public bool Mirrored { get; set; }
 
@@ -264,16 +346,35 @@ namespace PixelEngine
 			}
 		}
 
-		public override float Width
+		public Vector2 Position
 		{
-			get { return width; }
-			set { width = value; }
+			get { return new Vector2(X, Y); }
 		}
 
-		public override float Height
+		/// <summary>Collides by the solid pixels of its image, or of another image.</summary>
+		public void GenerateCollisionMaskFromImage()
 		{
-			get { return height; }
-			set { height = value; }
+			GenerateCollisionMaskFromImage(Image);
+		}
+
+		public void GenerateCollisionMaskFromImage(PixImage maskImage)
+		{
+			mask = new PixMask(maskImage);
+		}
+
+		/// <summary>Collides by the solid pixels of the animation's current frame.</summary>
+		public void GenerateCollisionMaskFromAnimation()
+		{
+			mask = new PixMask(animation.Image) { FrameWidth = animation.FrameWidth, FrameHeight = animation.FrameHeight };
+			UpdateMaskFromAnimation();
+		}
+
+		/// <summary>Points the mask at the frame the animation shows now.</summary>
+		public void UpdateMaskFromAnimation()
+		{
+			Rectangle frame = animation.CurrentFrameRectangle;
+			mask.MaskOffsetX = frame.X;
+			mask.MaskOffsetY = frame.Y;
 		}
 
 		public float MidX
@@ -381,6 +482,29 @@ namespace PixelEngine
 			FrameHeight = frameHeight;
 		}
 
+		/// <summary>The size of one frame.</summary>
+		public int SpriteWidth
+		{
+			get { return FrameWidth; }
+		}
+
+		public int SpriteHeight
+		{
+			get { return FrameHeight; }
+		}
+
+		/// <summary>The current frame and how far it has run to the next, e.g. 2.5.</summary>
+		public float CurrentPosition
+		{
+			get { return CurrentFrame + frameTime; }
+		}
+
+		/// <summary>Where the current frame lies in the sheet.</summary>
+		public Rectangle SpriteSubRectangle
+		{
+			get { return CurrentFrameRectangle; }
+		}
+
 		public PixImage SpriteSheetImage
 		{
 			get { return Image; }
@@ -443,6 +567,12 @@ namespace PixelEngine
 			}
 		}
 
+		/// <summary>Switches to a sequence at a position (a frame and its fraction), unless it is playing.</summary>
+		public void PlaySequence(string name, float startFrame)
+		{
+			PlaySequence(name, startFrame, false);
+		}
+
 		public void PlaySequence(string name, float startFrame, bool restart)
 		{
 			PixSequence sequence = sequences[name];
@@ -452,7 +582,7 @@ namespace PixelEngine
 			}
 			CurrentSequence = sequence;
 			CurrentFrame = Math.Min((int)startFrame, sequence.Frames.Length - 1);
-			frameTime = 0;
+			frameTime = Math.Max(0, startFrame - (int)startFrame);
 			Finished = false;
 		}
 
@@ -473,11 +603,31 @@ namespace PixelEngine
 			}
 		}
 
+		/// <summary>A random frame, and a random point in its time, so sprites sharing a sequence step apart.</summary>
+		public void RandomizeFrameLocked()
+		{
+			RandomizeFrame();
+			frameTime = PixGame.Random.Next();
+		}
+
+		/// <summary>
+		/// Advances by the sequence's speed. The frame action runs on each step of a looping
+		/// sequence, and once when a sequence that does not loop is done (at once for one that
+		/// cannot advance).
+		/// </summary>
 		public void Update(float secondsElapsed)
 		{
 			PixSequence sequence = CurrentSequence;
-			if (sequence == null || sequence.AnimationSpeed <= 0 || sequence.Frames.Length == 0)
+			if (sequence == null || sequence.Frames.Length == 0 || Finished)
 			{
+				return;
+			}
+			if (sequence.AnimationSpeed <= 0)
+			{
+				if (!sequence.Loop && CurrentFrame == sequence.Frames.Length - 1)
+				{
+					Complete(sequence);
+				}
 				return;
 			}
 			frameTime += secondsElapsed * sequence.AnimationSpeed;
@@ -494,13 +644,22 @@ namespace PixelEngine
 				}
 				else
 				{
-					Finished = true;
+					Complete(sequence);
 					break;
 				}
-				if (sequence.FrameAction != null)
+				if (sequence.Loop && sequence.FrameAction != null)
 				{
 					sequence.FrameAction();
 				}
+			}
+		}
+
+		void Complete(PixSequence sequence)
+		{
+			Finished = true;
+			if (sequence.FrameAction != null)
+			{
+				sequence.FrameAction();
 			}
 		}
 
@@ -544,6 +703,9 @@ namespace PixelEngine
 		public float CameraY { get; set; }
 		public float CameraDX { get; set; }
 		public float CameraDY { get; set; }
+		/// <summary>While enabled, only what lies inside this screen rectangle is drawn.</summary>
+		public Rectangle ScissorRectangle { get; set; }
+		public bool ScissorEnabled { get; set; }
 
 		public IList<PixObject> Objects
 		{
@@ -653,6 +815,10 @@ namespace PixelEngine
 				x -= CameraX;
 				y -= CameraY;
 			}
+			if (ScissorEnabled && !ScissorRectangle.Intersects(new Rectangle((int)x, (int)y, (int)Math.Max(width, 1), (int)Math.Max(height, 1))))
+			{
+				return false;
+			}
 			return x < PixGame.Instance.ScreenWidth && y < PixGame.Instance.ScreenHeight && x + Math.Max(width, 1) > 0 && y + Math.Max(height, 1) > 0;
 		}
 
@@ -681,6 +847,16 @@ namespace PixelEngine
 			}
 		}
 
+		public void DrawImage(PixImage image, float x, float y, float depth)
+		{
+			DrawImage(image, x, y, depth, PixColor.White);
+		}
+
+		public void DrawImage(PixImage image, float x, float y, float depth, ref Rectangle source)
+		{
+			DrawImage(image, x, y, depth, ref source, PixColor.White);
+		}
+
 		public void DrawImage(PixImage image, float x, float y, float depth, PixColor color)
 		{
 			DrawImage(image.Name, x, y, image.Width, image.Height, depth, color, false);
@@ -701,6 +877,12 @@ namespace PixelEngine
 			DrawImage(image.Name, x, y, source.Width * scale, source.Height * scale, depth, color, false);
 		}
 
+		/// <summary>Screen coordinates, at a scale.</summary>
+		public void DrawImageAbsolute(PixImage image, float x, float y, float depth, PixColor color, float scale)
+		{
+			DrawImage(image.Name, x, y, image.Width * scale, image.Height * scale, depth, color, true);
+		}
+
 		/// <summary>Screen coordinates, stretched over a rectangle.</summary>
 		public void DrawImageAbsolute(PixImage image, float depth, ref Rectangle destination, PixColor color)
 		{
@@ -711,6 +893,27 @@ namespace PixelEngine
 		/// Of the objects in a group whose boxes overlap this one's, the one with the highest
 		/// collision priority, the nearest of those if several share it.
 		/// </summary>
+		/// <summary>An object of the group whose box overlaps this one's, or null.</summary>
+		public PixCollidableObject CheckCollision(PixCollidableObject self, string group)
+		{
+			return CheckClosestCollision(self, null, group, null);
+		}
+
+		/// <summary>The enabled objects of a group, as they are now.</summary>
+		public List<PixCollidableObject> GetCollisionGroup(string group)
+		{
+			var found = new List<PixCollidableObject>();
+			foreach (PixObject obj in objects)
+			{
+				var other = obj as PixCollidableObject;
+				if (other != null && other.CollisionGroup == group && other.CollisionEnabled)
+				{
+					found.Add(other);
+				}
+			}
+			return found;
+		}
+
 		public PixCollidableObject CheckClosestCollision(PixCollidableObject self, string group)
 		{
 			return CheckClosestCollision(self, null, group, null);
@@ -897,8 +1100,13 @@ namespace PixelEngine
 			}
 		}
 
+		/// <summary>Runs the current step; a sequence not yet started starts here.</summary>
 		public override void Update(float secondsElapsed)
 		{
+			if (!Started)
+			{
+				Start();
+			}
 			SequenceStep step = CurrentStep;
 			if (step == null)
 			{

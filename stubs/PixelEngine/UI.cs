@@ -153,11 +153,18 @@ namespace PixelEngine
 			}
 		}
 
+		/// <summary>The product of the alphas of the elements being drawn: what is drawn at 0 is not seen.</summary>
+		protected static float DrawAlpha = 1f;
+
+		/// <summary>A visible element draws its contents, even at alpha 0 (it may be fading in).</summary>
 		public void Draw()
 		{
-			if (Visible && Alpha > 0)
+			if (Visible)
 			{
+				float outer = DrawAlpha;
+				DrawAlpha *= Alpha;
 				DrawContents();
+				DrawAlpha = outer;
 			}
 		}
 
@@ -387,7 +394,7 @@ namespace PixelEngine
 
 		protected override void DrawContents()
 		{
-			if (!string.IsNullOrEmpty(Text))
+			if (DrawAlpha > 0 && !string.IsNullOrEmpty(Text))
 			{
 				TextScreen.DrawString(Text, TextScreenColor.Name(TextColor));
 			}
@@ -447,7 +454,7 @@ namespace PixelEngine
 
 		protected override void DrawContents()
 		{
-			if (Image != null && Color.A > 0)
+			if (Image != null && Color.A > 0 && DrawAlpha > 0)
 			{
 				TextScreen.DrawImage(Image.Name);
 			}
@@ -467,7 +474,7 @@ namespace PixelEngine
 
 		protected override void DrawContents()
 		{
-			if (Image != null && Color.A > 0)
+			if (Image != null && Color.A > 0 && DrawAlpha > 0)
 			{
 				TextScreen.DrawImage(Image.Name);
 			}
@@ -493,6 +500,8 @@ namespace PixelEngine
 		readonly HashSet<int> touches = new HashSet<int>();
 
 		public string InputName { get; private set; }
+		/// <summary>Off: a second finger does not press the button while one already does.</summary>
+		public bool AllowMultiTouch { get; set; } = true;
 		public Action ReleaseAction { get; set; }
 		public Action PressAction { get; set; }
 
@@ -525,7 +534,7 @@ namespace PixelEngine
 			{
 				case EPixTouchState.JustDown:
 				case EPixTouchState.TouchStart:
-					if (!inside)
+					if (!inside || (!AllowMultiTouch && touches.Count > 0))
 					{
 						return false;
 					}
