@@ -2,16 +2,17 @@ namespace AdventureLib
 {
 	/// <summary>
 	/// What a BehavingActor does on its own. Sleepy and Stand have no behaviour of their own: the
-	/// actor stays where it is until something gives it another.
+	/// actor stays where it is until something gives it another. Custom, the default, leaves
+	/// movement and animation to the actor's own code (the café's cook).
 	/// </summary>
 	public enum EActorBehavior
 	{
+		Custom,
 		StayPut,
 		Wander,
 		FindObject,
 		FollowAndTalk,
 		AvoidObejct,
-		Custom,
 		Sleepy,
 		Stand
 	}

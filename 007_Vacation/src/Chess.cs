@@ -59,7 +59,8 @@ namespace Vacation
     }
 
     /// <summary>
-    /// The piece the seagull took; it keeps it while it pecks at it.
+    /// The piece the seagull took to a window sill; once the gull leaves it, it drops off the sill
+    /// to the street below.
     /// </summary>
     public class ChessPiece : InventoryItem
     {
@@ -72,17 +73,14 @@ namespace Vacation
             Name = "Chess Piece";
         }
 
-        public override InventoryItem Pickup(PixEntity entity)
+        public override void Update(float secondsElapsed)
         {
-            if (Seagull.Instance.State == ESeagullState.Pecking)
+            Room below = AdventureGameState.Instance.GetContainingRoom(Room.Zone, MidX, Room.EndY + 1);
+            if (Seagull.Instance.State != ESeagullState.Pecking && below != null && FloorLevel < below.FloorMid)
             {
-                if (entity is AdventurePlayer)
-                {
-                    AdventureGameState.Instance.Player.SayText("The seagull won't\nlet go of it!");
-                }
-                return null;
+                FloorLevel = below.FloorMid;
             }
-            return base.Pickup(entity);
+            base.Update(secondsElapsed);
         }
     }
 }

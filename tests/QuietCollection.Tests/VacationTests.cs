@@ -11,21 +11,30 @@ namespace QuietCollection.Tests
 {
 	public class VacationTests
 	{
+		static readonly string[] ActOne = { "Intro", "Intro2", "NeighborGone", "TowelInPlace", "UmbrellaInPlace", "BookInPlace", "ActOne" };
+		static readonly string[] ActTwo = ActOne.Concat(new[] { "PatchedRaft", "FixedChess", "ActTwo" }).ToArray();
+		static readonly string[] ActThree = ActTwo.Concat(new[] { "HungPainting", "ActThree", "BrotherDroppedIceCream" }).ToArray();
+
 		static VacationPlayer Player { get { return InGame.Instance.Player; } }
 
-		/// <summary>From the menu, chooses the third game; the save may already hold some keys.</summary>
+		static T Find<T>()
+		{
+			return InGame.Instance.Scene.Objects.OfType<T>().First();
+		}
+
+		/// <summary>The menu, where the save may be given some keys first; then the third game.</summary>
 		static void Start(params string[] saved)
 		{
-			Screen.StartMenuPastLogo();
-			if (saved.Length > 0)
+			if (UnityPlayer.SceneName != "MainMenu")
 			{
-				PixSaveState.FilePath = Path.Combine(Application.persistentDataPath, "VacationVexation.xml");
-				foreach (string key in saved)
-				{
-					PixSaveState.SetBool(key, true);
-				}
-				PixSaveState.Save();
+				Screen.StartMenuPastLogo();
 			}
+			PixSaveState.FilePath = Path.Combine(Application.persistentDataPath, "VacationVexation.xml");
+			foreach (string key in saved)
+			{
+				PixSaveState.SetBool(key, true);
+			}
+			PixSaveState.Save();
 			UnityPlayer.Press(KeyCode.DownArrow);
 			UnityPlayer.Press(KeyCode.DownArrow);
 			UnityPlayer.Press(KeyCode.Return);
@@ -36,41 +45,310 @@ namespace QuietCollection.Tests
 		static void StartInTown(params string[] saved)
 		{
 			Start(saved);
-			UnityPlayer.Press(KeyCode.Space);
-			UnityPlayer.RunFrames(5);
+			Press(KeyCode.Space);
 			if (Screen.Shows("auto-saved"))
 			{
-				UnityPlayer.Press(KeyCode.Return);
+				Press(KeyCode.Return);
 			}
 		}
 
-		static bool Hold(KeyCode key, Func<bool> until, int frames = 3000)
+		static void Press(KeyCode key)
 		{
-			for (int i = 0; i < frames && !until(); i++)
+			UnityPlayer.Press(key);
+			UnityPlayer.RunFrames(3);
+		}
+
+		static bool WaitFor(string text, int frames = 900)
+		{
+			return Screen.WaitFor(() => Screen.Shows(text), frames);
+		}
+
+		/// <summary>Walks to a place in the player's zone (game pixels from a room's start), or as near as it goes.</summary>
+		static void WalkTo(string room, float x)
+		{
+			WalkTo(InGame.Instance.GetRoom(room).StartX + x * PixGame.PixelScale);
+		}
+
+		static void WalkTo(PixEntity thing)
+		{
+			WalkTo(thing.MidX);
+		}
+
+		static void WalkTo(float target)
+		{
+			KeyCode key = Player.MidX < target ? KeyCode.RightArrow : KeyCode.LeftArrow;
+			float last = float.NaN;
+			for (int i = 0; i < 3000 && (key == KeyCode.RightArrow ? Player.MidX < target : Player.MidX > target); i++)
+			{
+				if (i % 20 == 0)
+				{
+					if (Player.X == last)
+					{
+						break;
+					}
+					last = Player.X;
+				}
+				UnityPlayer.RunFrame(key);
+			}
+			UnityPlayer.RunFrames(30);
+		}
+
+		/// <summary>Walks to a door and goes through it.</summary>
+		static void Enter(string room, float x)
+		{
+			WalkTo(room, x);
+			Room from = Player.Room;
+			for (int i = 0; i < 5 && Player.Room == from; i++)
+			{
+				Press(KeyCode.X);
+				UnityPlayer.RunFrames(20);
+			}
+		}
+
+		/// <summary>Sits at the beach spot and waits for the act to end.</summary>
+		static void SitAtTheSpot(string line, string act)
+		{
+			Enter("BeachFront", 5);
+			WalkTo("Beach", 90);
+			Press(KeyCode.X);
+			Assert.True(WaitFor(line));
+			Assert.True(Screen.WaitFor(() => PixSaveState.HasKey(act) && Player.CanMove, 1200));
+		}
+
+		[Fact]
+		public void TheIntroDrivesTalksShowsTheTitleAndAKeySkipsIt()
+		{
+			Start();
+			Assert.True(Screen.ShowsImage("CarLarge") && Screen.ShowsImage("DadInCar:Drive"));
+			Assert.True(WaitFor("Are we there yet?", 600));
+			Assert.True(WaitFor("No, not yet.", 600));
+			Assert.True(WaitFor("Vacation Vexation", 2000));
+			Assert.IsType<IntroScene>(PixGame.Instance.CurrentGameState);
+
+			Press(KeyCode.Space);
+			Assert.IsType<InGame>(PixGame.Instance.CurrentGameState);
+			Assert.True(Screen.Shows("Note: Your progress is auto-saved"));
+		}
+
+		[Fact]
+		public void TheArrivalPlaysOnceAndALaterStartContinuesFromTheSave()
+		{
+			StartInTown();
+			Assert.True(Screen.ShowsImage("DadInFrontOfHotel") && Screen.ShowsImage("Seagull:Perch"));
+			Assert.True(WaitFor("Ok everyone, we're here!"));
+			Assert.True(WaitFor("<giggle>"));
+			Assert.True(WaitFor("Everyone took off to", 600));
+			Assert.True(PixSaveState.HasKey("Intro") && PixSaveState.HasKey("Intro2"));
+			Assert.IsType<MainStreet2>(Player.Room);
+
+			UnityPlayer.LoadScene("MainMenu");
+			UnityPlayer.RunFrames(2);
+			StartInTown();
+			Assert.False(Screen.Shows("auto-saved"));
+			Assert.IsType<BeachFront>(Player.Room);
+			Assert.False(Screen.ShowsImage("DadInFrontOfHotel"));
+		}
+
+		[Fact]
+		public void WalkingTheTownItsFloorsDoorsWindowsAndBalconies()
+		{
+			StartInTown("Intro", "Intro2", "ActTwo");
+			Enter("BeachFront", 24);
+			Assert.IsType<Arcade>(Player.Room);
+			Assert.Contains("Arcade", TextScreen.Sounds);
+			Enter("Arcade", 4);
+			Enter("BeachFront", 44);
+			Assert.IsType<BeachFront_2>(Player.Room);
+			WalkTo("Pier-2", 50);
+			Assert.IsType<Pier_2>(Player.Room);
+			Assert.True(Screen.ShowsImage("Dad:Fish"));
+			Enter("BeachFront-2", 34);
+			Enter("MainStreet0", 65);
+			Assert.IsType<Cafe>(Player.Room);
+			Enter("Cafe", 120);
+			Enter("MainStreet1", 20);
+			Assert.IsType<Gallery>(Player.Room);
+			Enter("Gallery", 120);
+			Enter("MainStreet1", 88);
+			Assert.IsType<Bookshop>(Player.Room);
+			Enter("Bookshop", 4);
+			Enter("MainStreet2", 45);
+			Assert.IsType<HotelLobby>(Player.Room);
+			Enter("HotelLobby", 70);
+			Enter("HotelHallway1", 4);
+			Assert.IsType<MainStreet2_2>(Player.Room);
+			Assert.True(Screen.ShowsImage("Balcony"));
+
+			WalkTo("MainStreet2-2", 20);
+			Press(KeyCode.X);
+			Assert.True(Screen.ShowsImage("Window:Open"));
+			Press(KeyCode.X);
+			Assert.IsType<HotelRooms1>(Player.Room);
+			Assert.True(Screen.ShowsImage("WindowSideRight:Open"));
+		}
+
+		[Fact]
+		public void TheNeighborLeavesWithoutHisLotionAndTheSpotStartsActOne()
+		{
+			StartInTown("Intro", "Intro2", "TowelInPlace", "UmbrellaInPlace", "ReleasedCat");
+			Enter("MainStreet1", 88);
+			WalkTo(Find<SciFiBook>());
+			Press(KeyCode.Z);
+			Assert.IsType<SciFiBook>(Player.Item);
+			Enter("Bookshop", 4);
+			WalkTo("Beach", 110);
+			Press(KeyCode.Z);
+			Assert.True(Screen.ShowsImage("SuntanLotion"));
+
+			WalkTo(NeighborTanning.Instance.Item);
+			Assert.True(Screen.WaitFor(() => NeighborTanning.Instance.GettingLotion, 900));
+			Press(KeyCode.Z);
+			Assert.True(Screen.Shows("He's using it!"));
+			Assert.True(Screen.WaitFor(() => !NeighborTanning.Instance.GettingLotion, 300));
+			Press(KeyCode.Z);
+			Assert.IsType<SuntanLotion>(Player.Item);
+			Assert.True(WaitFor("He's leaving!"));
+			Assert.True(PixSaveState.HasKey("NeighborGone"));
+			Press(KeyCode.Z);
+
+			WalkTo(Find<SciFiBook>());
+			Press(KeyCode.Z);
+			WalkTo("Beach", 88);
+			Assert.True(Screen.Shows("Sit down and read your book"));
+			Press(KeyCode.X);
+			Assert.True(WaitFor("Time to read!"));
+			Assert.True(Screen.ShowsImage("GirlReading:Read"));
+			Assert.True(WaitFor("What's that ruckus?", 1500));
+			Assert.True(PixSaveState.HasKey("ActOne") && PixSaveState.HasKey("BookInPlace"));
+		}
+
+		[Theory]
+		[InlineData("", "I don't want to sit")]
+		[InlineData("TowelInPlace", "It's too hot.")]
+		[InlineData("TowelInPlace UmbrellaInPlace", "I need something")]
+		[InlineData("ActOne", "Not with that racket")]
+		[InlineData("ActOne ActTwo", "that lady yapping")]
+		[InlineData("ActOne ActTwo ActThree", "my brother")]
+		[InlineData("ActOne ActTwo ActThree BrotherHasIceCream", "ice cream truck song")]
+		public void TheSpotWaitsForWhatEachActNeeds(string saved, string line)
+		{
+			StartInTown(new[] { "Intro", "Intro2", "NeighborGone", "BrotherDroppedIceCream" }.Concat(saved.Split(' ', StringSplitOptions.RemoveEmptyEntries)).ToArray());
+			UnityPlayer.RunFrames(330);
+			WalkTo("Beach", 90);
+			Press(KeyCode.X);
+			Assert.True(Screen.Shows(line));
+			Assert.True(Player.Visible);
+		}
+
+		[Fact]
+		public void TheTowelLeavesTheHotelWhileTheClerkAnswersTheRoomPhone()
+		{
+			StartInTown("Intro", "Intro2", "NeighborGone");
+			Enter("MainStreet2", 45);
+			Enter("HotelLobby", 70);
+			Enter("HotelHallway1", 17);
+			WalkTo("HotelRooms1", 62);
+			Press(KeyCode.Z);
+			Assert.IsType<BeachTowel>(Player.Item);
+			Enter("HotelRooms1", 115);
+			Enter("HotelHallway1", 58);
+			Enter("HotelLobby", 4);
+			Assert.IsType<HotelLobby>(Player.Room);
+			Assert.True(Screen.Shows("Please do not remove"));
+
+			Enter("HotelLobby", 70);
+			Enter("HotelHallway1", 17);
+			WalkTo("HotelRooms1", 72);
+			Press(KeyCode.X);
+			Assert.True(WaitFor("Can you please come up"));
+			Assert.True(Screen.WaitFor(() => Player.CanMove, 300));
+			Enter("HotelRooms1", 115);
+			Assert.True(WaitFor("You called?", 600));
+			Enter("HotelHallway1", 58);
+			Enter("HotelLobby", 4);
+			Assert.IsType<MainStreet2>(Player.Room);
+
+			WalkTo("Beach", 85);
+			Press(KeyCode.Z);
+			Assert.True(PixSaveState.HasKey("TowelInPlace"));
+			Assert.True(Screen.ShowsImage("BeachTowel"));
+		}
+
+		[Fact]
+		public void TheGumPatchesTheRaftThatRowsToTheBobberForDadsFishingLine()
+		{
+			StartInTown("Intro", "Intro2", "NeighborGone", "TowelInPlace");
+			Enter("BeachFront", 44);
+			WalkTo(Find<RaftItem>());
+			Press(KeyCode.Z);
+			Enter("BeachFront-2", 34);
+			WalkTo("Beach", 75);
+			Press(KeyCode.Z);
+			Press(KeyCode.X);
+			UnityPlayer.RunFrames(30);
+			Press(KeyCode.X);
+			Assert.True(Screen.Shows("There's a hole in it!"));
+
+			WalkTo("MainStreet2", 80);
+			Press(KeyCode.Z);
+			Assert.IsType<Gum>(Player.Item);
+			WalkTo(Find<RaftItem>());
+			Press(KeyCode.Z);
+			Assert.True(PixSaveState.HasKey("PatchedRaft"));
+			Press(KeyCode.X);
+			Press(KeyCode.X);
+			Assert.True(Screen.ShowsImage("Girl:Row"));
+
+			Hold(KeyCode.LeftArrow, () => Player.Room is Pier && Player.X < InGame.Instance.GetRoom("Pier").StartX + 70 * PixGame.PixelScale);
+			for (int i = 0; i < 5 && !PixSaveState.HasKey("TiedBobber"); i++)
+			{
+				WaitFor("Tie fishing line to nail");
+				Press(KeyCode.X);
+			}
+			Assert.True(WaitFor("I've got a bite!"));
+			Hold(KeyCode.RightArrow, () => Screen.Shows("Exit Raft"));
+			Press(KeyCode.X);
+			Enter("BeachFront", 44);
+			WalkTo("Pier-2", 75);
+			Press(KeyCode.Z);
+			Assert.IsType<FishingLineItem>(Player.Item);
+			Assert.True(Screen.Shows("too busy with that"));
+		}
+
+		static void Hold(KeyCode key, Func<bool> until)
+		{
+			for (int i = 0; i < 3000 && !until(); i++)
 			{
 				UnityPlayer.RunFrame(key);
 			}
 			UnityPlayer.RunFrames(30);
-			return until();
-		}
-
-		/// <summary>Walks to a place in the player's zone, from its start in game pixels.</summary>
-		static void WalkTo(string room, float x)
-		{
-			float target = InGame.Instance.GetRoom(room).StartX + x * PixGame.PixelScale;
-			KeyCode key = Player.MidX < target ? KeyCode.RightArrow : KeyCode.LeftArrow;
-			Hold(key, () => key == KeyCode.RightArrow ? Player.MidX >= target : Player.MidX <= target);
 		}
 
 		[Fact]
-		public void Probe()
+		public void TheMendedKiteFliesIntoTheBalconyUmbrella()
 		{
-			StartInTown("Intro", "Intro2");
-			Console.WriteLine(TextScreen.Print());
-			Console.WriteLine(Player.Room.GetType().Name + " " + Player.X + " " + Player.MidX);
-			WalkTo("MainStreet0", 62);
-			Console.WriteLine(Player.Room.GetType().Name + " " + Player.X + " " + Player.MidX);
-			Console.WriteLine(TextScreen.Print());
+			StartInTown("Intro", "Intro2", "TiedBobber");
+			Enter("BeachFront", 44);
+			WalkTo("Pier-2", 75);
+			Press(KeyCode.Z);
+			Enter("BeachFront-2", 34);
+			Enter("MainStreet2", 45);
+			Enter("HotelLobby", 115);
+			WalkTo(Find<KiteItem>());
+			Assert.True(Screen.Shows("Fix Kite with Fishing Line"));
+			Press(KeyCode.Z);
+			Assert.True(PixSaveState.HasKey("FixedKite"));
+			Press(KeyCode.Z);
+			Enter("LostAndFound", 12);
+			Enter("HotelLobby", 4);
+
+			WalkTo("MainStreet1", 38);
+			Assert.True(Screen.Shows("Fly Kite"));
+			Press(KeyCode.Z);
+			Assert.True(Screen.ShowsImage("Kite") && Player.FlyingKite);
+			Hold(KeyCode.UpArrow, () => Screen.ShowsImage("UmbrellaItem"));
+			Assert.True(Screen.ShowsImage("UmbrellaItem"));
+			Assert.False(Screen.ShowsImage("Umbrella"));
 		}
 	}
 }
