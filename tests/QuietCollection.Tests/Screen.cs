@@ -18,6 +18,12 @@ namespace QuietCollection.Tests
 			Reset();
 			typeof(QuietCollectionGame).GetField("PlayedIntro", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
 			UnityPlayer.LoadScene("MainMenu");
+			if (UnityPlayer.Host != null)
+			{
+				// The scene still running from before ends its frame; the menu loads at its end.
+				UnityPlayer.RunFrame();
+				TextScreen.Print();
+			}
 			UnityPlayer.RunFrame();
 		}
 

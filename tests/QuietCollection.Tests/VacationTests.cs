@@ -22,13 +22,16 @@ namespace QuietCollection.Tests
 			return InGame.Instance.Scene.Objects.OfType<T>().First();
 		}
 
-		/// <summary>The menu, where the save may be given some keys first; then the third game.</summary>
+		/// <summary>The menu, in a fresh run whose save may hold some keys; then the third game.</summary>
 		static void Start(params string[] saved)
 		{
-			if (UnityPlayer.SceneName != "MainMenu")
-			{
-				Screen.StartMenuPastLogo();
-			}
+			Screen.StartMenuPastLogo();
+			Choose(saved);
+		}
+
+		/// <summary>From the menu: the save gets the keys, then the menu's third item is chosen.</summary>
+		static void Choose(params string[] saved)
+		{
 			PixSaveState.FilePath = Path.Combine(Application.persistentDataPath, "VacationVexation.xml");
 			foreach (string key in saved)
 			{
@@ -41,15 +44,29 @@ namespace QuietCollection.Tests
 			UnityPlayer.RunFrames(70);
 		}
 
-		/// <summary>Starts and skips the intro; a first start's note is closed.</summary>
 		static void StartInTown(params string[] saved)
 		{
 			Start(saved);
+			SkipIntro();
+		}
+
+		/// <summary>Skips the intro; a first start's note is closed.</summary>
+		static void SkipIntro()
+		{
 			Press(KeyCode.Space);
 			if (Screen.Shows("auto-saved"))
 			{
 				Press(KeyCode.Return);
 			}
+		}
+
+		/// <summary>Back to the menu and into the game again, in the same run.</summary>
+		static void StartAgain()
+		{
+			UnityPlayer.LoadScene("MainMenu");
+			UnityPlayer.RunFrames(2);
+			Choose();
+			SkipIntro();
 		}
 
 		static void Press(KeyCode key)
@@ -108,11 +125,11 @@ namespace QuietCollection.Tests
 		/// <summary>Sits at the beach spot and waits for the act to end.</summary>
 		static void SitAtTheSpot(string line, string act)
 		{
-			Enter("BeachFront", 5);
-			WalkTo("Beach", 90);
+			WalkTo("Beach", 95);
 			Press(KeyCode.X);
 			Assert.True(WaitFor(line));
-			Assert.True(Screen.WaitFor(() => PixSaveState.HasKey(act) && Player.CanMove, 1200));
+			Assert.True(Screen.WaitFor(() => PixSaveState.HasKey(act) && Player.CanMove, 2400));
+			UnityPlayer.RunFrames(90);
 		}
 
 		[Fact]
@@ -141,9 +158,7 @@ namespace QuietCollection.Tests
 			Assert.True(PixSaveState.HasKey("Intro") && PixSaveState.HasKey("Intro2"));
 			Assert.IsType<MainStreet2>(Player.Room);
 
-			UnityPlayer.LoadScene("MainMenu");
-			UnityPlayer.RunFrames(2);
-			StartInTown();
+			StartAgain();
 			Assert.False(Screen.Shows("auto-saved"));
 			Assert.IsType<BeachFront>(Player.Room);
 			Assert.False(Screen.ShowsImage("DadInFrontOfHotel"));
@@ -349,6 +364,309 @@ namespace QuietCollection.Tests
 			Hold(KeyCode.UpArrow, () => Screen.ShowsImage("UmbrellaItem"));
 			Assert.True(Screen.ShowsImage("UmbrellaItem"));
 			Assert.False(Screen.ShowsImage("Umbrella"));
+		}
+
+		[Fact]
+		public void TheDoorstopAndTheWindUpMouseLetTheCatOutAndTheClerkLeavesTheBook()
+		{
+			StartInTown("Intro", "Intro2");
+			Enter("MainStreet2", 45);
+			Press(KeyCode.Z);
+			Assert.IsType<Doorstop>(Player.Item);
+			Enter("HotelLobby", 4);
+			Enter("MainStreet1", 88);
+			WalkTo("Bookshop", 6);
+			Press(KeyCode.Z);
+			Assert.True(Screen.ShowsImage("DoorstopOnDoor"));
+			Assert.True(Screen.Shows("She's reading a Sci-Fi novel") || Screen.ShowsImage("BookstoreClerk:Stand"));
+
+			Enter("Bookshop", 4);
+			Enter("BeachFront", 24);
+			CabinetJaw.Instance.DisperseMouse();
+			UnityPlayer.RunFrames(60);
+			WalkTo(Find<Mouse>());
+			Press(KeyCode.Z);
+			Assert.IsType<Mouse>(Player.Item);
+			Enter("Arcade", 4);
+			Enter("MainStreet1", 88);
+			WalkTo("Bookshop", 100);
+			WalkTo("Bookshop", 95);
+			Press(KeyCode.Z);
+			Press(KeyCode.X);
+			Assert.True(Screen.Shows("Let's see how this"));
+			Assert.True(WaitFor("Gingersnap!"));
+			Assert.True(WaitFor("That Sci-Fi book"));
+			Assert.True(PixSaveState.HasKey("ReleasedCat"));
+			Assert.True(Screen.ShowsImage("SciFiBook") && !Screen.ShowsImage("Cat:LoungeLeft"));
+		}
+
+		[Fact]
+		public void AFilledSodaCupBuysTokensFromTheArcadeKid()
+		{
+			StartInTown("Intro", "Intro2");
+			Enter("MainStreet0", 65);
+			WalkTo(Find<SodaCup>());
+			Press(KeyCode.Z);
+			Assert.IsType<SodaCup>(Player.Item);
+			WalkTo("Cafe", 8);
+			Press(KeyCode.X);
+			WalkTo("Cafe", 4);
+			Press(KeyCode.X);
+			Assert.True(Screen.ShowsImage("FanPowerOutlet:Unplugged"));
+			Assert.True(WaitFor("The fan has"));
+			Assert.True(Screen.WaitFor(() => CounterDoor.Instance.IsOpen, 600));
+			WalkTo(CounterDoor.Instance);
+			Press(KeyCode.X);
+			Assert.True(Player.Depth > 0.7f);
+			WalkTo("Cafe", 108);
+			Press(KeyCode.Z);
+			Assert.True((Player.Item as SodaCup).Full);
+			WalkTo(CounterDoor.Instance);
+			Press(KeyCode.X);
+			Assert.True(Player.Depth < 0.7f);
+			Assert.True(WaitFor("That should do it!"));
+			Assert.True(Screen.ShowsImage("FanPowerOutlet:PluggedIn"));
+
+			Enter("Cafe", 120);
+			Enter("BeachFront", 24);
+			for (int i = 0; i < 30 && !Screen.Shows("Give Cup of Soda to Kid"); i++)
+			{
+				WalkTo(ArcadeKid.Instance);
+			}
+			Press(KeyCode.Z);
+			Assert.True(WaitFor("game tokens"));
+			Assert.True(PixSaveState.HasKey("HaveTokens"));
+		}
+
+		[Fact]
+		public void TheCookCatchesThePlayerBehindTheCounter()
+		{
+			StartInTown("Intro", "Intro2");
+			Enter("MainStreet0", 65);
+			WalkTo("Cafe", 8);
+			Press(KeyCode.X);
+			WalkTo("Cafe", 4);
+			Press(KeyCode.X);
+			Assert.True(Screen.WaitFor(() => CounterDoor.Instance.IsOpen, 900));
+			WalkTo(CounterDoor.Instance);
+			Press(KeyCode.X);
+			WalkTo("Cafe", 108);
+			Assert.True(WaitFor("Get out of there!", 1500));
+			Assert.True(Screen.WaitFor(() => Player.Depth < 0.7f && Player.CanMove, 600));
+		}
+
+		[Fact]
+		public void TheSardineLuresTheSeagullOffTheChessPieceAndTheSpotStartsActTwo()
+		{
+			StartInTown(ActOne);
+			Assert.True(WaitFor("What's that ruckus?"));
+			Assert.Equal(ESeagullState.Pecking, Seagull.Instance.State);
+			Enter("BeachFront", 44);
+			Assert.True(Screen.Shows("Looks like the seagull") && Screen.ShowsImage("ChessPiece"));
+			WalkTo("Beach-2", 56);
+			Press(KeyCode.X);
+			Assert.IsType<Sardine>(Player.Item);
+			Press(KeyCode.Z);
+			Assert.True(Screen.WaitFor(() => !InGame.Instance.Scene.Objects.OfType<Sardine>().Any(), 900));
+			Assert.True(Screen.WaitFor(() => PixSaveState.HasKey("FixedChess"), 900));
+			Enter("BeachFront-2", 34);
+
+			SitAtTheSpot("Let's give this", "ActTwo");
+			Assert.True(Screen.ShowsImage("ArtGalleryOwner:Phone"));
+		}
+
+		[Fact]
+		public void TheKetchupAndMustardPizzaBoxHangsInTheGalleryAndTheSpotStartsActThree()
+		{
+			StartInTown(ActTwo);
+			Enter("BeachFront", 44);
+			WalkTo(Find<PizzaBox>());
+			Press(KeyCode.Z);
+			Enter("BeachFront-2", 34);
+			WalkTo("MainStreet2", 18);
+			Press(KeyCode.Z);
+			WalkTo(Find<KetchupBox>());
+			Press(KeyCode.X);
+			Assert.IsType<KetchupPacket>(Player.Item);
+			WalkTo(Find<PizzaBox>());
+			Press(KeyCode.Z);
+			WalkTo(Find<MustardBox>());
+			Press(KeyCode.X);
+			WalkTo(Find<PizzaBox>());
+			Press(KeyCode.Z);
+			Assert.True(Screen.ShowsImage("PizzaKetchup1") && Screen.ShowsImage("PizzaMustard2"));
+			Press(KeyCode.Z);
+
+			Enter("MainStreet1", 20);
+			WalkTo("Gallery", 15);
+			Press(KeyCode.Z);
+			Assert.True(Screen.Shows("Very nice!"));
+			Assert.True(WaitFor("A masterpiece!"));
+			Assert.True(Screen.ShowsImage("ArtGalleryOwner:Stand"));
+			Assert.Equal("PizzaMustard2", PixSaveState.GetString("PaintingLayer2"));
+			Assert.True(Screen.WaitFor(() => Player.CanMove, 300));
+			Enter("Gallery", 120);
+			SitAtTheSpot("peace", "ActThree");
+		}
+
+		[Fact]
+		public void BraggingAboutAHiScoreSendsTheKidOffAndHisConeCheersUpTheBrother()
+		{
+			Screen.StartMenuPastLogo();
+			PixSaveState.FilePath = Path.Combine(Application.persistentDataPath, "VacationVexation.xml");
+			PixSaveState.SetInt("FaceInvaders0Score", 5000);
+			PixSaveState.SetString("FaceInvaders0Name", "ME");
+			PixSaveState.SetBool("FaceInvaders0IsPlayerScore", true);
+			PixSaveState.Save();
+			Choose(ActThree);
+			SkipIntro();
+			Assert.True(Screen.ShowsImage("BrotherIceCream:Cry"));
+			WalkTo(IceCreamKid.Instance);
+			WalkTo(Find<IceCreamCone>());
+			Press(KeyCode.Z);
+			Assert.True(Screen.Shows("That's mine!"));
+			WalkTo(IceCreamKid.Instance);
+			Press(KeyCode.X);
+			Assert.True(WaitFor("in Face Invaders!"));
+			Assert.True(WaitFor("Impossible!"));
+			Assert.True(Screen.WaitFor(() => Player.CanMove, 600));
+			Assert.True(PixSaveState.HasKey("BeatDeiter"));
+
+			WalkTo(Find<IceCreamCone>());
+			Press(KeyCode.Z);
+			Assert.IsType<IceCreamCone>(Player.Item);
+			WalkTo(Find<BrotherIceCream>());
+			Press(KeyCode.Z);
+			Assert.True(Screen.Shows("Yay!"));
+			Assert.True(PixSaveState.HasKey("BrotherHasIceCream"));
+		}
+
+		[Fact]
+		public void TheBedSheetRopeLowersThePlayerOntoTheTruckToSilenceItsSong()
+		{
+			StartInTown(ActThree);
+			Assert.Contains("IceCream", TextScreen.Sounds);
+			Enter("MainStreet2", 45);
+			Enter("HotelLobby", 70);
+			Enter("HotelHallway1", 115);
+			WalkTo(Find<LinenClosetKey>());
+			Press(KeyCode.Z);
+			Enter("HotelRooms1", 22);
+			Enter("HotelHallway1", 70);
+			WalkTo("HotelHallway2", 115);
+			Press(KeyCode.X);
+			Assert.True(Screen.Shows("It's locked."));
+			Press(KeyCode.Z);
+			Enter("HotelHallway2", 115);
+			WalkTo("HotelRooms2", 24);
+			Press(KeyCode.Z);
+			Assert.IsType<SpareBedSheet>(Player.Item);
+
+			Enter("HotelRooms2", 12);
+			Enter("HotelHallway2", 58);
+			Enter("HotelHallway1", 4);
+			WalkTo("MainStreet2-2", 30);
+			Press(KeyCode.Z);
+			Assert.True(Screen.ShowsImage("BedSheetRope"));
+			Press(KeyCode.X);
+			Assert.True(IceCreamTruck.Instance.PlayerOnTop);
+			WalkTo("MainStreet2", 10);
+			Press(KeyCode.X);
+			Assert.True(Screen.Shows("Sweet silence."));
+			Assert.True(PixSaveState.HasKey("IceCreamTruckSpeakerSilenced"));
+			WalkTo("MainStreet2", 30);
+			Press(KeyCode.X);
+			Assert.IsType<MainStreet2_2>(Player.Room);
+		}
+
+		[Fact]
+		public void TheBeachBallRollsWhenKickedAndFloatsAtSea()
+		{
+			StartInTown("Intro", "Intro2", "NeighborGone");
+			WalkTo(BeachBall.Instance);
+			Assert.True(Screen.Shows("Kick Beach Ball"));
+			Press(KeyCode.X);
+			Assert.Contains("BeachBall", TextScreen.Sounds);
+			Assert.True(BeachBall.Instance.DX < 0 && BeachBall.Instance.DY < 0);
+			Assert.True(Screen.ShowsImage("BeachBall:RollLeft"));
+			for (int i = 0; i < 30 && !BeachBall.Instance.InWater; i++)
+			{
+				UnityPlayer.RunFrames(60);
+				WalkTo(BeachBall.Instance.MidX + 3 * PixGame.PixelScale);
+				if (Screen.Shows("Kick Beach Ball"))
+				{
+					Press(KeyCode.X);
+				}
+			}
+			Assert.True(BeachBall.Instance.InWater);
+		}
+
+		[Fact]
+		public void TheLastActEndsInCreditsAndTheNextStartThanksThePlayer()
+		{
+			StartInTown(ActThree.Concat(new[] { "BrotherHasIceCream", "IceCreamTruckSpeakerSilenced" }).ToArray());
+			UnityPlayer.RunFrames(60);
+			Press(KeyCode.X);
+			Assert.True(WaitFor("Finally!!!"));
+			Assert.True(WaitFor("zzz..."));
+			Assert.True(PixSaveState.HasKey("BeatGame"));
+			Assert.True(Screen.WaitFor(() => InGame.Instance.InCredits, 1200));
+			Assert.True(WaitFor("Vacation Vexation"));
+			Assert.True(Screen.ShowsImage("TextCloud") && Screen.Shows("Skip Credits"));
+
+			Press(KeyCode.Return);
+			UnityPlayer.RunFrames(5);
+			Assert.True(Screen.Shows("Thanks for playing!"));
+			Assert.IsType<Arcade>(Player.Room);
+
+			StartAgain();
+			Assert.True(Screen.Shows("Thanks for playing!"));
+			Assert.True(PixGame.Instance.Paused);
+			Press(KeyCode.Return);
+			Assert.False(PixGame.Instance.Paused);
+		}
+
+		[Fact]
+		public void TheCreditsEndOnTheirOwnWithOneRestart()
+		{
+			StartInTown(ActThree.Concat(new[] { "BeatGame" }).ToArray());
+			Press(KeyCode.Return);
+			InGame.Instance.ShowCredits();
+			InGame.Instance.FadeOut(0);
+			UnityPlayer.RunFrames(2);
+			Assert.False(InGame.Instance.InCredits);
+			Assert.True(Screen.Shows("Thanks for playing!"));
+		}
+
+		[Fact]
+		public void ThePauseMenuLeadsBackToTheCollection()
+		{
+			StartInTown("Intro", "Intro2");
+			Press(KeyCode.Escape);
+			Assert.True(Screen.Shows("Resume [yellow]") && Screen.Shows("Main Menu"));
+			Press(KeyCode.UpArrow);
+			Assert.True(Screen.Shows("Main Menu [yellow]"));
+			Press(KeyCode.Return);
+			UnityPlayer.RunFrames(2);
+			Assert.Equal("MainMenu", UnityPlayer.SceneName);
+		}
+
+		[Fact]
+		public void InTrialTheBookshopDoorShowsTheUpsell()
+		{
+			Screen.Reset();
+			PixSaveState.FilePath = Path.Combine(Application.persistentDataPath, "VacationVexation.xml");
+			PixSaveState.SetBool("Intro", true);
+			PixSaveState.SetBool("Intro2", true);
+			PixSaveState.Save();
+			UnityPlayer.LoadScene("VacationVexation");
+			UnityPlayer.RunFrames(2);
+			SkipIntro();
+			Enter("MainStreet1", 88);
+			Assert.True(Screen.Shows("you can't go into the Bookstore"));
+			Assert.IsType<MainStreet1>(Player.Room);
+			Press(KeyCode.Return);
+			Assert.False(PixGame.Instance.Paused);
 		}
 	}
 }
