@@ -603,11 +603,13 @@ namespace PixelEngine
 			}
 		}
 
-		/// <summary>A random frame, and a random point in its time, so sprites sharing a sequence step apart.</summary>
+		/// <summary>A random frame, its timing kept: sprites started together go on stepping together.</summary>
 		public void RandomizeFrameLocked()
 		{
-			RandomizeFrame();
-			frameTime = PixGame.Random.Next();
+			if (CurrentSequence != null)
+			{
+				CurrentFrame = PixGame.Random.Next(CurrentSequence.Frames.Length);
+			}
 		}
 
 		/// <summary>

@@ -151,7 +151,7 @@ namespace QuietCollection.Tests
 		public void TheArrivalPlaysOnceAndALaterStartContinuesFromTheSave()
 		{
 			StartInTown();
-			Assert.True(Screen.ShowsImage("DadInFrontOfHotel") && Screen.ShowsImage("Seagull:Perch"));
+			Assert.True(Screen.ShowsImage("DadInFrontOfHotel") && Screen.ShowsImage("BrotherInFrontOfHotel"));
 			Assert.True(WaitFor("Ok everyone, we're here!"));
 			Assert.True(WaitFor("<giggle>"));
 			Assert.True(WaitFor("Everyone took off to", 600));
@@ -501,7 +501,7 @@ namespace QuietCollection.Tests
 			WalkTo("Gallery", 15);
 			Press(KeyCode.Z);
 			Assert.True(Screen.Shows("Very nice!"));
-			Assert.True(WaitFor("A masterpiece!"));
+			Assert.True(WaitFor("The critics must see this!"));
 			Assert.True(Screen.ShowsImage("ArtGalleryOwner:Stand"));
 			Assert.Equal("PizzaMustard2", PixSaveState.GetString("PaintingLayer2"));
 			Assert.True(Screen.WaitFor(() => Player.CanMove, 300));
@@ -667,6 +667,192 @@ namespace QuietCollection.Tests
 			Assert.IsType<MainStreet1>(Player.Room);
 			Press(KeyCode.Return);
 			Assert.False(PixGame.Instance.Paused);
+		}
+
+		/// <summary>In the arcade with tokens: walks up to a cabinet and plays it.</summary>
+		static T PlayCabinet<T>() where T : ArcadeCabinet
+		{
+			StartInTown("Intro", "Intro2", "HaveTokens");
+			return WalkUpAndPlay<T>();
+		}
+
+		static T WalkUpAndPlay<T>() where T : ArcadeCabinet
+		{
+			Enter("BeachFront", 24);
+			T cabinet = Find<T>();
+			for (int i = 0; i < 20 && !Screen.Shows("Play " + cabinet.Name); i++)
+			{
+				WalkTo(cabinet);
+				UnityPlayer.RunFrames(60);
+			}
+			Press(KeyCode.X);
+			Assert.Same(cabinet.GameState, PixGame.Instance.CurrentGameState);
+			return cabinet;
+		}
+
+		static void InsertToken()
+		{
+			Press(KeyCode.X);
+			UnityPlayer.RunFrames(50);
+		}
+
+		static void Play(Func<bool> until, int seconds, params KeyCode[] keys)
+		{
+			for (int i = 0; i < seconds * 4 && !until(); i++)
+			{
+				UnityPlayer.RunFrames(14, keys);
+				UnityPlayer.RunFrame();
+			}
+		}
+
+		[Fact]
+		public void FaceInvadersMovesShootsLosesBunkersMeetsTheUfoAndEnds()
+		{
+			PlayCabinet<CabinetFaceInvaders>();
+			Assert.True(Screen.Shows("Insert Token") && Screen.ShowsImage("FaceInvadersLogo"));
+			InsertToken();
+			Assert.Contains("CoinInsert", TextScreen.Sounds);
+			InvaderGame game = InvaderGame.Instance;
+			Assert.Equal(55, game.NumInvaders);
+			int bunkers = TextScreen.Images.Count(n => n == "InvaderBunker");
+			float x = game.Player.X;
+			UnityPlayer.RunFrames(20, KeyCode.LeftArrow);
+			Assert.True(game.Player.X < x);
+
+			bool sawUfo = false;
+			Play(() => (sawUfo |= Screen.ShowsImage("InvaderUFO:UFO")) && game.Score >= 50, 120, KeyCode.X);
+			Assert.True(sawUfo && game.NumInvaders < 55 && Screen.Shows(game.Score.ToString("00000")));
+			Assert.True(TextScreen.Images.Count(n => n == "InvaderBunker") < bunkers);
+			Play(() => Screen.Shows("Game Over"), 600);
+			Assert.True(Screen.Shows("Game Over"));
+		}
+
+		[Fact]
+		public void KarateRunsFightsBreaksAndEnds()
+		{
+			PlayCabinet<CabinetKarate>();
+			InsertToken();
+			KarateGame game = KarateGame.Instance;
+			int best = 0;
+			for (int round = 0; round < 8 && best == 0; round++)
+			{
+				InsertToken();
+				Assert.True(game.InGame);
+				Play(() => !game.InGame, 300, KeyCode.Z);
+				Assert.True(game.Meters > 0 && Screen.Shows("Game Over"));
+				best = game.Score;
+				for (int i = 0; i < 3 && Screen.Shows("Enter Initials"); i++)
+				{
+					Press(KeyCode.X);
+				}
+				UnityPlayer.RunFrames(150);
+			}
+			Assert.True(best > 0);
+		}
+
+		[Fact]
+		public void TheClawDropsTheToyMouseInTheHoleAndTheCabinetGivesTheWindUpMouse()
+		{
+			PlayCabinet<CabinetJaw>();
+			JawGame game = JawGame.Instance;
+			// Where the rail block stops, left of the mouse: each miss corrects it.
+			float offset = 8 * PixGame.PixelScale;
+			for (int round = 0; round < 40 && PixGame.Instance.CurrentGameState == game; round++)
+			{
+				InsertToken();
+				Assert.True(game.InGame);
+				for (int i = 0; i < 600 && game.JawController.MidX < game.Mouse.MidX - offset; i++)
+				{
+					UnityPlayer.RunFrame(KeyCode.RightArrow);
+				}
+				UnityPlayer.RunFrames(90);
+				Press(KeyCode.X);
+				Assert.True(game.JawController.Triggered);
+				Screen.WaitFor(() => game.Jaw.Animation.CurrentSequence.Name == "Closed", 600);
+				offset += (game.Jaw.MidX - game.Mouse.MidX) / 2;
+				Screen.WaitFor(() => !game.InGame, 900);
+				UnityPlayer.RunFrames(200);
+			}
+			Assert.IsType<InGame>(PixGame.Instance.CurrentGameState);
+			Assert.True(Screen.Shows("I won a") && Screen.ShowsImage("Mouse:MoveLeft"));
+			WalkTo(Find<Mouse>());
+			Press(KeyCode.Z);
+			Assert.IsType<Mouse>(Player.Item);
+		}
+
+		/// <summary>Steers the badger under the lowest grub until one is caught.</summary>
+		static void CatchAGrub(BadgerGame game)
+		{
+			PixEntity badger = game.Scene.Objects.OfType<PixEntity>().First(e => e.Image != null && e.Image.Name == "Badger");
+			for (int i = 0; i < 3000 && game.Score == 0; i++)
+			{
+				PixEntity grub = game.Scene.GetCollisionGroup("BadgerGrub").OfType<PixEntity>().OrderByDescending(g => g.Y).FirstOrDefault();
+				UnityPlayer.RunFrame(grub == null || Math.Abs(grub.MidX - badger.MidX) < 4 ? KeyCode.None : grub.MidX < badger.MidX ? KeyCode.LeftArrow : KeyCode.RightArrow);
+			}
+		}
+
+		[Fact]
+		public void TheBadgerCatchesGrubsUntilThreeAreMissed()
+		{
+			PlayCabinet<CabinetBadger>();
+			InsertToken();
+			BadgerGame game = (BadgerGame)PixGame.Instance.CurrentGameState;
+			Assert.True(Screen.ShowsImage("Badger"));
+			CatchAGrub(game);
+			Assert.Equal(10, game.Score);
+			Play(() => Screen.Shows("Game Over"), 60);
+			Assert.True(Screen.Shows("Game Over"));
+		}
+
+		[Fact]
+		public void AQualifyingScoreTakesInitialsAndBeatingTheKidIsBraggedAbout()
+		{
+			Screen.StartMenuPastLogo();
+			PixSaveState.FilePath = Path.Combine(Application.persistentDataPath, "VacationVexation.xml");
+			PixSaveState.SetInt("Badger0Score", 0);
+			PixSaveState.SetString("Badger0Name", "DJR");
+			PixSaveState.Save();
+			Choose(ActThree.Concat(new[] { "HaveTokens" }).ToArray());
+			SkipIntro();
+			var cabinet = WalkUpAndPlay<CabinetBadger>();
+			InsertToken();
+			BadgerGame game = (BadgerGame)cabinet.GameState;
+			CatchAGrub(game);
+			Play(() => Screen.Shows("Enter Initials"), 60);
+			Assert.True(Screen.Shows("[A] A  A"));
+			Press(KeyCode.UpArrow);
+			Press(KeyCode.X);
+			Press(KeyCode.X);
+			Press(KeyCode.DownArrow);
+			Press(KeyCode.X);
+			Assert.True(Screen.Shows("1: BAZ  " + game.Score.ToString("00000")) && Screen.Shows("2: DJR  00000"));
+			Assert.True(game.HiScores[0].IsPlayerScore);
+
+			Press(KeyCode.Escape);
+			Assert.IsType<InGame>(PixGame.Instance.CurrentGameState);
+			Assert.True(Screen.Shows("Now *I* have one"));
+			Enter("Arcade", 4);
+			WalkTo(IceCreamKid.Instance);
+			Assert.True(Screen.Shows("Brag about Hi Score"));
+		}
+
+		[Fact]
+		public void InTrialACabinetClosesWithTheUpsell()
+		{
+			Screen.Reset();
+			PixSaveState.FilePath = Path.Combine(Application.persistentDataPath, "VacationVexation.xml");
+			foreach (string key in new[] { "Intro", "Intro2", "HaveTokens" })
+			{
+				PixSaveState.SetBool(key, true);
+			}
+			PixSaveState.Save();
+			UnityPlayer.LoadScene("VacationVexation");
+			UnityPlayer.RunFrames(2);
+			SkipIntro();
+			WalkUpAndPlay<CabinetKarate>();
+			InsertToken();
+			Assert.IsType<InGame>(PixGame.Instance.CurrentGameState);
+			Assert.True(Screen.Shows("you can't play mini-games"));
 		}
 	}
 }
