@@ -12,6 +12,7 @@ public static class Program
 		UnityPlayer.RegisterScene("MainMenu", typeof(MainMenuUnityHost));
 		UnityPlayer.RegisterScene("QuietXmas", typeof(AloneXmasUnityHost));
 		UnityPlayer.RegisterScene("CandyPlease", typeof(CandyUnityHost));
+		UnityPlayer.RegisterScene("VacationVexation", typeof(VacationUnityHost));
 	}
 
 	public static int Main()

@@ -489,6 +489,8 @@ namespace PixelEngine
 		readonly HashSet<int> touches = new HashSet<int>();
 
 		public string InputName { get; private set; }
+		/// <summary>Off: a second finger does not press the button while one already does.</summary>
+		public bool AllowMultiTouch { get; set; } = true;
 		public Action ReleaseAction { get; set; }
 		public Action PressAction { get; set; }
 
@@ -521,7 +523,7 @@ namespace PixelEngine
 			{
 				case EPixTouchState.JustDown:
 				case EPixTouchState.TouchStart:
-					if (!inside)
+					if (!inside || (!AllowMultiTouch && touches.Count > 0))
 					{
 						return false;
 					}
