@@ -50,7 +50,8 @@ namespace PixelEngine
 		public float X { get; set; }
 		public float Y { get; set; }
 		public float Scale { get; set; } = 1f;
-		public float Depth { get; set; }
+		/// <summary>Midway by default: the games set 0.3 "in front of most everything".</summary>
+		public float Depth { get; set; } = 0.5f;
 		public PixColor Color { get; set; } = PixColor.White;
 		public bool Visible { get; set; } = true;
 		/// <summary>Screen coordinates: the camera does not move it.</summary>
@@ -785,15 +786,16 @@ namespace PixelEngine
 	}
 
 	/// <summary>
-	/// A colour over the whole screen that fades: CurrentValue 1 is clear, 0 fully covered.
+	/// A colour over the whole screen that fades: CurrentValue 1 is clear, 0 fully covered. A new
+	/// one covers the screen until it fades in.
 	/// </summary>
 	public class ScreenFade : PixObject
 	{
-		float target = 1f, rate;
+		float target, rate;
 
 		public PixColor FadeColor { get; set; }
 		public float Depth { get; set; }
-		public float CurrentValue { get; private set; } = 1f;
+		public float CurrentValue { get; private set; }
 
 		public ScreenFade(PixColor color, float depth)
 		{

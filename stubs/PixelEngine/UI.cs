@@ -153,9 +153,13 @@ namespace PixelEngine
 			}
 		}
 
+		/// <summary>
+		/// A visible element draws whatever its alpha: an element fading in from 0 raises its alpha
+		/// while drawing (the action prompt does).
+		/// </summary>
 		public void Draw()
 		{
-			if (Visible && Alpha > 0)
+			if (Visible)
 			{
 				DrawContents();
 			}
@@ -1020,6 +1024,13 @@ namespace PixelEngine
 		public bool PopupShowing
 		{
 			get { return popups.Count > 0; }
+		}
+
+		/// <summary>A state that stops takes its popups down with it.</summary>
+		public override void Stop()
+		{
+			base.Stop();
+			popups.Clear();
 		}
 
 		public UIElement TopPopup
