@@ -17,7 +17,13 @@ namespace QuietCollection.Tests
 		{
 			Reset();
 			typeof(QuietCollectionGame).GetField("PlayedIntro", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
+			// A scene still running (a test before) loads the menu only at the end of its next frame.
+			bool running = UnityPlayer.Host != null;
 			UnityPlayer.LoadScene("MainMenu");
+			if (running)
+			{
+				UnityPlayer.RunFrame();
+			}
 			UnityPlayer.RunFrame();
 		}
 
