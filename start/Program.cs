@@ -11,6 +11,7 @@ public static class Program
 	{
 		UnityPlayer.RegisterScene("MainMenu", typeof(MainMenuUnityHost));
 		UnityPlayer.RegisterScene("QuietXmas", typeof(AloneXmasUnityHost));
+		UnityPlayer.RegisterScene("QuietPlease", typeof(AloneUnityHost));
 	}
 
 	public static int Main()

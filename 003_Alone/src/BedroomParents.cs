@@ -3,6 +3,7 @@ using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Input;
 using Microsoft.Xna.Framework.Input.Touch;
 using AdventureLib;
+using Cupboard = AloneXmas.Cupboard;
 
 namespace Alone
 {

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using Microsoft.Xna.Framework;
 using PixelEngine;
+using ScrollingCredits = AloneXmas.ScrollingCredits;
 
 namespace Alone
 {

@@ -3,6 +3,8 @@ using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Input;
 using Microsoft.Xna.Framework.Input.Touch;
 using AdventureLib;
+using Fence = AloneXmas.Fence;
+using Furnace = AloneXmas.Furnace;
 
 namespace Alone
 {

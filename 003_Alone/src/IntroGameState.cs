@@ -5,6 +5,8 @@ using PixelEngine;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Input;
 using Microsoft.Xna.Framework.Input.Touch;
+using AdventureLib;
+using FadeCredits = AloneXmas.FadeCredits;
 
 namespace Alone
 {

@@ -56,6 +56,11 @@ namespace AloneXmas
 		public bool Finished { get; private set; }
 
 		/// <summary>
+		/// Each credit is centred on screen; otherwise it starts a tenth of the width in.
+		/// </summary>
+		public bool Centered { get; set; } = true;
+
+		/// <summary>
 		/// Restarts the credits at the first entry and also loads its text.
 		/// </summary>
 		public void Reset()
@@ -136,6 +141,8 @@ namespace AloneXmas
 			creditText.Text = Credits[position];
 			// Re-centred on every credit, because the text size changes.
 			creditText.X = (PixGame.Instance.ScreenWidth - (creditText.Width)) / 2f;
+			if (!Centered)
+				creditText.X = PixGame.Instance.ScreenWidth * 0.1f;
 			creditText.Y = (PixGame.Instance.ScreenHeight - (creditText.Height)) / 2f;
 		}
 

@@ -12,6 +12,11 @@ namespace AloneXmas
 
 		public float ScrollSpeed { get { return scrollSpeed; } set { scrollSpeed = value; } }
 
+		/// <summary>
+		/// Run when the credits have passed; without one, this game's game-over popup shows.
+		/// </summary>
+		public Action FinishAction { get; set; }
+
 		public String[] Credits
 		{
 			// Each set appends lines to the existing text rather than replacing it.
@@ -64,7 +69,10 @@ namespace AloneXmas
 			if (creditText.Y<-creditText.Height)
 			{
 				PixGame.Instance.RemoveObject(this);
-				InGame.Instance.ShowGameOver();
+				if (FinishAction != null)
+					FinishAction();
+				else
+					InGame.Instance.ShowGameOver();
 			}
 			if (PixGame.InputManager.WasClicked("Interrupt"))
 			{
