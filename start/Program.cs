@@ -13,6 +13,7 @@ public static class Program
 		UnityPlayer.RegisterScene("QuietXmas", typeof(AloneXmasUnityHost));
 		UnityPlayer.RegisterScene("CandyPlease", typeof(CandyUnityHost));
 		UnityPlayer.RegisterScene("VacationVexation", typeof(VacationUnityHost));
+		UnityPlayer.RegisterScene("QuietPlease", typeof(AloneUnityHost));
 	}
 
 	public static int Main()
