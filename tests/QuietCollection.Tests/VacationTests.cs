@@ -75,6 +75,28 @@ namespace QuietCollection.Tests
 			UnityPlayer.RunFrames(3);
 		}
 
+		static void Hold(KeyCode key, Func<bool> until)
+		{
+			for (int i = 0; i < 3000 && !until(); i++)
+			{
+				UnityPlayer.RunFrame(key);
+			}
+			UnityPlayer.RunFrames(30);
+		}
+
+		/// <summary>Starts with a cabinet's top score in the save, and the town past the intro.</summary>
+		static void StartWithTopScore(string shortName, int score, string name, bool isPlayer, params string[] saved)
+		{
+			Screen.StartMenuPastLogo();
+			PixSaveState.FilePath = Path.Combine(Application.persistentDataPath, "VacationVexation.xml");
+			PixSaveState.SetInt(shortName + "0Score", score);
+			PixSaveState.SetString(shortName + "0Name", name);
+			PixSaveState.SetBool(shortName + "0IsPlayerScore", isPlayer);
+			PixSaveState.Save();
+			Choose(saved);
+			SkipIntro();
+		}
+
 		static bool WaitFor(string text, int frames = 900)
 		{
 			return Screen.WaitFor(() => Screen.Shows(text), frames);
@@ -330,15 +352,6 @@ namespace QuietCollection.Tests
 			Assert.True(Screen.Shows("too busy with that"));
 		}
 
-		static void Hold(KeyCode key, Func<bool> until)
-		{
-			for (int i = 0; i < 3000 && !until(); i++)
-			{
-				UnityPlayer.RunFrame(key);
-			}
-			UnityPlayer.RunFrames(30);
-		}
-
 		[Fact]
 		public void TheMendedKiteFliesIntoTheBalconyUmbrella()
 		{
@@ -512,14 +525,7 @@ namespace QuietCollection.Tests
 		[Fact]
 		public void BraggingAboutAHiScoreSendsTheKidOffAndHisConeCheersUpTheBrother()
 		{
-			Screen.StartMenuPastLogo();
-			PixSaveState.FilePath = Path.Combine(Application.persistentDataPath, "VacationVexation.xml");
-			PixSaveState.SetInt("FaceInvaders0Score", 5000);
-			PixSaveState.SetString("FaceInvaders0Name", "ME");
-			PixSaveState.SetBool("FaceInvaders0IsPlayerScore", true);
-			PixSaveState.Save();
-			Choose(ActThree);
-			SkipIntro();
+			StartWithTopScore("FaceInvaders", 5000, "ME", true, ActThree);
 			Assert.True(Screen.ShowsImage("BrotherIceCream:Cry"));
 			WalkTo(IceCreamKid.Instance);
 			WalkTo(Find<IceCreamCone>());
@@ -807,13 +813,7 @@ namespace QuietCollection.Tests
 		[Fact]
 		public void AQualifyingScoreTakesInitialsAndBeatingTheKidIsBraggedAbout()
 		{
-			Screen.StartMenuPastLogo();
-			PixSaveState.FilePath = Path.Combine(Application.persistentDataPath, "VacationVexation.xml");
-			PixSaveState.SetInt("Badger0Score", 0);
-			PixSaveState.SetString("Badger0Name", "DJR");
-			PixSaveState.Save();
-			Choose(ActThree.Concat(new[] { "HaveTokens" }).ToArray());
-			SkipIntro();
+			StartWithTopScore("Badger", 0, "DJR", false, ActThree.Concat(new[] { "HaveTokens" }).ToArray());
 			var cabinet = WalkUpAndPlay<CabinetBadger>();
 			InsertToken();
 			BadgerGame game = (BadgerGame)cabinet.GameState;
