@@ -312,31 +312,6 @@ namespace AdventureLib
         }
     }
 
-    /// <summary>
-    /// A window seen from outside: two frames (closed, open) with the room's light behind them.
-    /// </summary>
-    public class OutsideWindow : Window
-    {
-        PixImage backgroundImage;
-
-        public OutsideWindow()
-        {
-            PixImage image = PixGame.Instance.GetImage("Window");
-            Animation = new PixAnimation(image, image.Width / 2, image.Height);
-            Animation.AddSequence("Closed", new int[] { 0 });
-            Animation.AddSequence("Open", new int[] { 1 });
-            backgroundImage = PixGame.Instance.GetImage("WindowOutsideLight");
-        }
-
-        public override void Draw()
-        {
-            base.Draw();
-            // The light behind uses the window's frame, so open and closed each show their own.
-            var src = PixAnimation.GetFrameRectangle(backgroundImage, backgroundImage.SpriteWidth, backgroundImage.SpriteHeight, Animation.CurrentSequence.Frames[Animation.CurrentFrame]);
-            Scene.DrawImage(backgroundImage, X, Y, Depth - 0.001f, ref src, PixColor.White);
-        }
-    }
-
     // A special UI element that serves as a touch area for walking the player on relative touch events
     public class GameTouchArea : UIElement
     {

@@ -4,6 +4,7 @@ using PixelEngine;
 using Microsoft.Xna.Framework;
 using AdventureLib;
 using Cloud = AloneXmas.Cloud;
+using OutsideWindow = Alone.OutsideWindow;
 
 namespace Vacation
 {
