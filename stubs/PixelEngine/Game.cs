@@ -294,20 +294,21 @@ namespace PixelEngine
 			Draw();
 		}
 
+		/// <summary>The UI on top reads the input first (a popup's answer is not seen by the scene), then the scene and the state run.</summary>
 		public virtual void Update(float secondsElapsed)
 		{
 			PixGameState top = CurrentGameState;
+			if (top != null)
+			{
+				top.UpdateInterface(secondsElapsed);
+			}
 			if (!Paused)
 			{
 				Scene.Update(secondsElapsed);
 			}
-			if (top != null)
+			if (top != null && top == CurrentGameState && (!Paused || top.UpdateWhenPaused))
 			{
-				top.UpdateInterface(secondsElapsed);
-				if (top == CurrentGameState && (!Paused || top.UpdateWhenPaused))
-				{
-					top.Update(secondsElapsed);
-				}
+				top.Update(secondsElapsed);
 			}
 		}
 

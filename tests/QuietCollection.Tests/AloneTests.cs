@@ -498,7 +498,7 @@ namespace QuietCollection.Tests
 			Assert.False(Screen.ShowsImage("Bedroom"));
 			Assert.True(Screen.WaitFor(() => Screen.Shows("be sure\nto check out our other games!"), 7000));
 			Assert.True(Screen.Shows("Main Menu"));
-			Key(KeyCode.Escape);
+			Key(KeyCode.Return);
 			Assert.True(Screen.Shows("Resume"));
 		}
 	}
