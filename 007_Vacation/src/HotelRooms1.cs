@@ -53,7 +53,7 @@ namespace Vacation
 
                 // The key is placed only until the linen closet has been unlocked, so it is not
                 // handed out twice.
-                if (!PixSaveState.HasKey("UnlockedLinenCloset"))
+                if (!PixSaveState.HasKey("LinenClosetDoor"))
                 {
                     laundry.AddItem(new LinenClosetKey(), true);
                 }

@@ -583,6 +583,14 @@ namespace QuietCollection.Tests
 			WalkTo("MainStreet2", 30);
 			Press(KeyCode.X);
 			Assert.IsType<MainStreet2_2>(Player.Room);
+
+			// The closet stays unlocked: its key is not handed out again.
+			PixSaveState.Save();
+			StartAgain();
+			Enter("MainStreet2", 45);
+			Enter("HotelLobby", 70);
+			Enter("HotelHallway1", 115);
+			Assert.Empty(InGame.Instance.Scene.Objects.OfType<LinenClosetKey>());
 		}
 
 		[Fact]
