@@ -764,7 +764,7 @@ namespace PixelEngine
 		public static string GameNameAndVersion { get; set; }
 
 		public AboutDialog()
-			: base(PixGame.Instance.GetImage(NinePatchImage), new TextBlock((GameNameAndVersion ?? "") + "\n\nBrarafen Software\n" + (PixGame.WebsiteURL ?? "")))
+			: base(PixGame.Instance.GetImage(NinePatchImage), new TextBlock((GameNameAndVersion ?? "") + "\n\n" + (PixGame.WebsiteURL ?? "")))
 		{
 			AddInput(new DialogInput { Text = "Continue", ButtonName = "ContinueOrBack", CloseOnInput = true });
 		}
