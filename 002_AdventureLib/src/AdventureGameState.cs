@@ -530,6 +530,32 @@ namespace AdventureLib
 			PixGame.Instance.PurchaseGame();
 		}
 
+		/// <summary>
+		/// The popup a game shows when its credits are interrupted: close, or open the pause menu.
+		/// </summary>
+		public void ShowCreditInterrupt()
+		{
+			// The game stays paused until Close resumes it. Main Menu does not resume it here.
+			PixGame.Instance.PauseGame();
+			
+			string text="Thanks for playing!\n\nIf you haven't already, be sure\nto check out our other games!";
+			ShowPopup(text,
+			new DialogInput[]{
+				new DialogInput(){Text="Close",ButtonName="ContinueOrBack",Action=PixGame.Instance.ResumeGame,CloseOnInput=true},
+				new DialogInput(){Text="Main Menu",ButtonName="VisitWebsite",CloseOnInput=true,Action=AdventureGame.Instance.ShowPauseMenu}});
+		}
+
+		/// <summary>
+		/// The popup a game shows when its credits end: its one button opens the pause menu.
+		/// </summary>
+		public void ShowGameOver()
+		{
+			string text="Thanks for playing!\n\nIf you haven't already, be sure\nto check out our other games!";
+			ShowPopup(text,
+			new DialogInput[]{
+				new DialogInput(){Text="Main Menu",ButtonName="ContinueOrBack",CloseOnInput=false,Action=AdventureGame.Instance.ShowPauseMenu}});
+		}
+
 		public void UpdateCamera()
 		{
 			if (PixGame.IsTouchOnly)

@@ -100,24 +100,5 @@ namespace Alone
 
 			Scene.AddObject(new EndingSequence());
 		}
-
-		public void ShowCreditInterrupt()
-		{
-			PixGame.Instance.PauseGame();
-
-			string text = "Thanks for playing!\n\nIf you haven't already, be sure\nto check out our other games!";
-			ShowPopup(text,
-				new DialogInput[] {
-					new DialogInput() { Text = "Close", ButtonName = "ContinueOrBack", Action = PixGame.Instance.ResumeGame, CloseOnInput = true },
-					new DialogInput() { Text = "Main Menu", ButtonName = "VisitWebsite", CloseOnInput = true, Action = AdventureGame.Instance.ShowPauseMenu } });
-		}
-
-		public void ShowGameOver()
-		{
-			string text = "Thanks for playing!\n\nIf you haven't already, be sure\nto check out our other games!";
-			ShowPopup(text,
-				new DialogInput[] {
-					new DialogInput() { Text = "Main Menu", ButtonName = "ContinueOrBack", CloseOnInput = false, Action = AdventureGame.Instance.ShowPauseMenu } });
-		}
 	}
 }

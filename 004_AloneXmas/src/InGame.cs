@@ -299,24 +299,6 @@ namespace AloneXmas
             return ShowUpsell(entity,"Uh oh - you can't go in there");
         }
         
-        public void ShowCreditInterrupt()
-		{
-			// The game stays paused until Close resumes it. Main Menu does not resume it here.
-			PixGame.Instance.PauseGame();
-			
-			string text="Thanks for playing!\n\nIf you haven't already, be sure\nto check out our other games!";
-			ShowPopup(text,
-			new DialogInput[]{
-				new DialogInput(){Text="Close",ButtonName="ContinueOrBack",Action=PixGame.Instance.ResumeGame,CloseOnInput=true},
-				new DialogInput(){Text="Main Menu",ButtonName="VisitWebsite",CloseOnInput=true,Action=AdventureGame.Instance.ShowPauseMenu}});
-		}
-		public void ShowGameOver()
-		{
-			string text="Thanks for playing!\n\nIf you haven't already, be sure\nto check out our other games!";
-			ShowPopup(text,
-			new DialogInput[]{
-				new DialogInput(){Text="Main Menu",ButtonName="ContinueOrBack",CloseOnInput=false,Action=AdventureGame.Instance.ShowPauseMenu}});
-		}
 		public override void Update (float secondsElapsed)
 		{
 			base.Update(secondsElapsed);
