@@ -23,11 +23,3 @@ namespace AdventureLib
 		}
 	}
 }
-
-namespace AdventureLib.Utility
-{
-	// Imported by game files; the library keeps no helpers here yet.
-	internal static class Namespace
-	{
-	}
-}

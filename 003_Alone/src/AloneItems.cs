@@ -39,10 +39,6 @@ namespace Alone
 			{
 				InGame.Instance.Player.SayText("I'd get soaked!", 2);
 			}
-			else if (Neighbor.Mowing && GetDistance(Neighbor) < PixGame.PixelScale * 20)
-			{
-				InGame.Instance.Player.SayText("Not while Mr. Peabody\nis right there!", 2);
-			}
 			else
 			{
 				On = true;

@@ -56,9 +56,13 @@ namespace AloneXmas
 		public bool Finished { get; private set; }
 
 		/// <summary>
-		/// Each credit is centred on screen; otherwise it starts a tenth of the width in.
+		/// Each credit is centred on screen; otherwise it is placed at X, Y.
 		/// </summary>
 		public bool Centered { get; set; } = true;
+
+		public float X { get; set; }
+
+		public float Y { get; set; }
 
 		/// <summary>
 		/// Restarts the credits at the first entry and also loads its text.
@@ -141,9 +145,12 @@ namespace AloneXmas
 			creditText.Text = Credits[position];
 			// Re-centred on every credit, because the text size changes.
 			creditText.X = (PixGame.Instance.ScreenWidth - (creditText.Width)) / 2f;
-			if (!Centered)
-				creditText.X = PixGame.Instance.ScreenWidth * 0.1f;
 			creditText.Y = (PixGame.Instance.ScreenHeight - (creditText.Height)) / 2f;
+			if (!Centered)
+			{
+				creditText.X = X;
+				creditText.Y = Y;
+			}
 		}
 
 		public override void Draw()

@@ -16,7 +16,7 @@ namespace Candy
 		{
 			PixGame.PixelScale = 7;
 
-			AboutDialog.GameNameAndVersion = "Candy, Please! v1.2";
+			AboutDialog.GameNameAndVersion = "Candy, Please!";
 		}
 
 		/// <summary>

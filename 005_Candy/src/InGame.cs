@@ -227,7 +227,7 @@ namespace Candy
 			PutAt(bedroom, new SantaHat(), 100, bedroom.FloorMid);
 
 			CandyRoom bedroomParents = AddCandyRoom("BedroomParents", 2, -h, false);
-			AddSideDoor(new SideDoor() { OpenAction = PixGame.Instance.IsTrialMode ? new Func<PixEntity, bool>(ShowUpsell) : null }, hallway, bedroomParents);
+			AddSideDoor(new SideDoor(), hallway, bedroomParents);
 			Cupboard parentsCupboard = new Cupboard();
 			bedroomParents.AddObject(parentsCupboard, ps * 50, bedroomParents.FloorBack);
 			PutIn(parentsCupboard, new MasqueradeMask());
@@ -273,7 +273,7 @@ namespace Candy
 
 			Garage garage = new Garage();
 			AddRoom("Garage", garage);
-			AddSideDoor(new SideDoor() { OpenAction = PixGame.Instance.IsTrialMode ? new Func<PixEntity, bool>(ShowUpsell) : null }, garage, porch);
+			AddSideDoor(new SideDoor(), garage, porch);
 			Shelves shelves = new Shelves();
 			garage.AddObject(shelves, ps * 65, garage.FloorBack);
 			PutIn(shelves, new BlackPaint());
@@ -291,7 +291,7 @@ namespace Candy
 			backyard.AddObject(new Trapdoor(), ps * 90, backyard.FloorMid);
 
 			CandyRoom bedroomBrother = AddCandyRoom("BedroomBrother", -1, -10000 - h, false);
-			AddDoorToFlipside(hallway, new Door() { OpenAction = PixGame.Instance.IsTrialMode ? new Func<PixEntity, bool>(ShowUpsell) : null }, ps * 45, 0, bedroomBrother, new Door(), "OpenDoor");
+			AddDoorToFlipside(hallway, new Door(), ps * 45, 0, bedroomBrother, new Door(), "OpenDoor");
 			BrotherBed brotherBed = new BrotherBed();
 			bedroomBrother.AddObject(brotherBed, ps * 10, bedroomBrother.FloorMid);
 			// Under the bed.
@@ -374,11 +374,6 @@ namespace Candy
 			CameraFocusEntity = null;
 
 			Scene.AddObject(endingSequence);
-		}
-
-		public bool ShowUpsell(PixEntity entity)
-		{
-			return ShowUpsell(entity, "Uh oh - you can't go in there");
 		}
 
 		public void ShowRecordUI()

@@ -94,13 +94,13 @@ namespace Vacation
             Animation.AddSequence("PluggedIn", new int[] { 0 });
             Animation.AddSequence("Unplugged", new int[] { 1 });
             Name = "Outlet";
-            LookAtString = "The fan is unplugged.";
             PluggedIn = true;
         }
 
         public void PlugIn()
         {
             PluggedIn = true;
+            LookAtString = null;
             Animation.PlaySequence("PluggedIn");
             PlaySound("DefaultItem");
         }
@@ -110,6 +110,7 @@ namespace Vacation
             if (PluggedIn && entity is AdventurePlayer)
             {
                 PluggedIn = false;
+                LookAtString = "The fan is unplugged.";
                 Animation.PlaySequence("Unplugged");
                 PlaySound("DefaultItem");
             }

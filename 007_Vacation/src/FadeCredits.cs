@@ -1,12 +1,14 @@
 namespace Vacation
 {
     /// <summary>
-    /// The title lines that fade in and out over the intro (AloneXmas's credits do the fading).
-    /// X and Y mark where the intro's text column starts; the press-start line is put there.
+    /// The title lines that fade in and out over the intro (AloneXmas's credits do the fading),
+    /// placed at the X and Y the intro gives; the press-start line is put there too.
     /// </summary>
     public class FadeCredits : AloneXmas.FadeCredits
     {
-        public float X { get; set; }
-        public float Y { get; set; }
+        public FadeCredits()
+        {
+            Centered = false;
+        }
     }
 }

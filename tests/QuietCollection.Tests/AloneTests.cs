@@ -405,10 +405,6 @@ namespace QuietCollection.Tests
 			Assert.IsType<RainCoat>(G.Player.Item);
 			Assert.Equal("RainCoatFlat", G.Player.Item.Image.Name);
 			At(sprinkler);
-			Assert.True(Screen.WaitFor(() => Yard.Neighbor.GetDistance(sprinkler) < PixGame.PixelScale * 15, 900));
-			Key(KeyCode.X);
-			Assert.True(Screen.Shows("Not while Mr. Peabody\nis right there!"));
-			Assert.True(Screen.WaitFor(() => Yard.Neighbor.GetDistance(sprinkler) > PixGame.PixelScale * 30, 900));
 			Key(KeyCode.X);
 			Assert.True(sprinkler.On && Screen.ShowsImage("Sprinkler:On"));
 			Assert.False(Screen.ShowsImage("Dog:HowlRight") || Screen.ShowsImage("Dog:SitRight"));

@@ -604,24 +604,5 @@ namespace QuietCollection.Tests
 			Assert.Single(Game.Scene.Objects.OfType<SantaHat>());
 			Assert.False(PixSaveState.HasKey("InWardrobeBlack Hat"));
 		}
-
-		[Fact]
-		public void InTrialTheParentsAndTheBrothersRoomsAreForTheFullGame()
-		{
-			Screen.Reset();
-			Application.LoadLevel("CandyPlease");
-			UnityPlayer.RunFrames(5);
-			UnityPlayer.Press(KeyCode.Return);
-			UnityPlayer.RunFrames(5);
-			SideDoor door = At<SideDoor>("Hallway");
-			Press(KeyCode.X);
-			Assert.True(Shows("Uh oh - you can't go in there"));
-			Assert.False(door.Open);
-			Press(KeyCode.Return);
-			At<Door>("Hallway");
-			Press(KeyCode.X);
-			Assert.True(Shows("Uh oh - you can't go in there"));
-			InRoom("Hallway");
-		}
 	}
 }

@@ -1,0 +1,7 @@
+namespace AdventureLib.Utility
+{
+	// Imported by game files; the library keeps no helpers here yet.
+	internal static class Namespace
+	{
+	}
+}
