@@ -517,7 +517,7 @@ namespace AdventureLib
 			if (entity == Player)
 			{
 				PixGame.Instance.PauseGame();
-				ShowPopup(message + "\n\nPurchase the full game to continue!",
+				ShowPopup(message,
 					new DialogInput[] { new DialogInput() { Text = "Continue", ButtonName = "ContinueOrBack", CloseOnInput = true, Action = PixGame.Instance.ResumeGame },
 						new DialogInput() { Text = "Purchase", ButtonName = "PurchaseGame", CloseOnInput = true, Action = PurchaseFromUpsell } });
 			}

@@ -26,14 +26,12 @@ namespace AdventureLib
 
 		public void SetText(string text)
 		{
-			Text.Text = text ?? "";
+			Text.Text = text;
 		}
 
 		public void Draw()
 		{
 			PixScene scene = Text.Scene;
-			if (scene == null)
-				return;
 
 			float x = XCenter - Text.Width / 2;
 			float y = YBottom - Text.Height;
@@ -42,7 +40,7 @@ namespace AdventureLib
 			x = Math.Max(scene.CameraX + margin, Math.Min(x, scene.CameraX + PixGame.Instance.ScreenWidth - margin - Text.Width));
 			y = Math.Max(scene.CameraY + margin, y);
 
-			if (AvoidActionContext && AdventureGameState.Instance != null && AdventureGameState.Instance.ActionContextDisplay.Visible)
+			if (AvoidActionContext && AdventureGameState.Instance.ActionContextDisplay.Visible)
 			{
 				float contextTop = scene.CameraY + AdventureGameState.Instance.ActionContextDisplay.ContentLayout.Y;
 				y = Math.Min(y, contextTop - Text.Height);

@@ -169,6 +169,19 @@ namespace Vacation
         public override void Update(float secondsElapsed)
         {
             base.Update(secondsElapsed);
+
+            // The one Pause input toggles between pause and resume.
+            if (PixGame.InputManager.WasClicked("Pause"))
+            {
+                if (Paused)
+                {
+                    ResumeGame();
+                }
+                else
+                {
+                    PauseGame();
+                }
+            }
         }
 
         public override void DrawImages()

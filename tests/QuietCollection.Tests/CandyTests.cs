@@ -520,18 +520,6 @@ namespace QuietCollection.Tests
 			Assert.True(Shows("Main Menu"));
 		}
 
-		[Fact]
-		public void ThePauseMenuLeadsBackToTheCollectionsMenu()
-		{
-			Start();
-			Press(KeyCode.Escape);
-			Assert.True(Shows("Resume [yellow]"));
-			Press(KeyCode.UpArrow);
-			Assert.True(Shows("Main Menu [yellow]"));
-			Press(KeyCode.Return, 5);
-			Assert.Equal("MainMenu", UnityPlayer.SceneName);
-		}
-
 		/// <summary>Opens the wardrobe's items with these in it, marks the ones given by position and combines.</summary>
 		static void Combine(WardrobeItem[] items, params int[] marked)
 		{

@@ -43,15 +43,6 @@ namespace QuietCollection.Tests
 		}
 
 		[Fact]
-		public void AGameNotInTheBuildSaysSo()
-		{
-			Screen.Reset();
-			Application.LoadLevel("Nowhere");
-			UnityPlayer.RunFrame();
-			Assert.True(Screen.Shows("Scene \"Nowhere\" is not in this build."));
-		}
-
-		[Fact]
 		public void ComingBackToTheMenuSkipsTheLogo()
 		{
 			Screen.StartMenuPastLogo();

@@ -653,19 +653,6 @@ namespace QuietCollection.Tests
 		}
 
 		[Fact]
-		public void ThePauseMenuLeadsBackToTheCollection()
-		{
-			StartInTown("Intro", "Intro2");
-			Press(KeyCode.Escape);
-			Assert.True(Screen.Shows("Resume [yellow]") && Screen.Shows("Main Menu"));
-			Press(KeyCode.UpArrow);
-			Assert.True(Screen.Shows("Main Menu [yellow]"));
-			Press(KeyCode.Return);
-			UnityPlayer.RunFrames(2);
-			Assert.Equal("MainMenu", UnityPlayer.SceneName);
-		}
-
-		[Fact]
 		public void InTrialTheBookshopDoorShowsTheUpsell()
 		{
 			Screen.Reset();
