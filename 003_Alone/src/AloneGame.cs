@@ -34,13 +34,32 @@ namespace Alone
 			DefaultFont = GetFont("MainFont");
 
 			// Every name the game plays: the intro, the house, and the menus.
-			foreach (string sound in new string[] { "Bus", "BusStop", "OpenWindow", "Click", "Ladder", "LadderExtend",
-				"DefaultItem", "Bounce", "Static", "TVNews", "TVSitcom", "TVAd", "Rhodes", "WashingMachine", "ClothesDryer",
-				"TimerRing", "TimerRingHigh", "Step", "OpenDoor", "Meow1", "Meow2", "Mower", "Bark",
-				"MenuSelect", "MenuMove", "MenuBack" })
-			{
-				AddSound(sound);
-			}
+			AddSound("Bus");
+			AddSound("BusStop");
+			AddSound("OpenWindow");
+			AddSound("Click");
+			AddSound("Ladder");
+			AddSound("LadderExtend");
+			AddSound("DefaultItem");
+			AddSound("Bounce");
+			AddSound("Static");
+			AddSound("TVNews");
+			AddSound("TVSitcom");
+			AddSound("TVAd");
+			AddSound("Rhodes");
+			AddSound("WashingMachine");
+			AddSound("ClothesDryer");
+			AddSound("TimerRing");
+			AddSound("TimerRingHigh");
+			AddSound("Step");
+			AddSound("OpenDoor");
+			AddSound("Meow1");
+			AddSound("Meow2");
+			AddSound("Mower");
+			AddSound("Bark");
+			AddSound("MenuSelect");
+			AddSound("MenuMove");
+			AddSound("MenuBack");
 
 			ConfigureInput();
 

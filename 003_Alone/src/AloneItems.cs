@@ -4,8 +4,8 @@ using AdventureLib;
 namespace Alone
 {
 	/// <summary>
-	/// Mr. Peabody's sprinkler, behind the fence. Only someone kept dry can turn it on, and not
-	/// with him right beside it; its water sends the dog into his house and stops the neighbour.
+	/// Mr. Peabody's sprinkler, behind the fence. Only someone kept dry can turn it on; its water
+	/// sends the dog into his house and stops the neighbour.
 	/// </summary>
 	public class Sprinkler : InteractableEntity
 	{

@@ -1,5 +1,6 @@
 using PixelEngine;
 using AdventureLib;
+using Trapdoor = AloneXmas.Trapdoor;
 
 namespace Alone
 {
@@ -139,10 +140,7 @@ namespace Alone
 
 		public AtticRight() : base("HouseFront", 1, -2, "AtticRight")
 		{
-			Trapdoor = new RoomObject();
-			Trapdoor.Animation = new PixAnimation(PixGame.Instance.GetImage("Trapdoor"));
-			Trapdoor.Animation.AddSequence("Closed", new int[] { 0 });
-			Trapdoor.Animation.AddSequence("Open", new int[] { 1 });
+			Trapdoor = new Trapdoor();
 			Trapdoor.X = StartX + PixGame.PixelScale * 60;
 			AddObject(Trapdoor, EndY);
 

@@ -72,6 +72,8 @@ namespace Alone
 			// The parents' window seen from the back of the house.
 			wallOutsideBack.Window.OtherDoor = bedroomParents.Window;
 			bedroomParents.Window.OtherDoor = wallOutsideBack.Window;
+			// The plain wall above the porch, reached up the ladder there.
+			AddRoom("WallOutsideFront", new OutsideRoom("HouseBack", 0, -101, "HouseWallFront"));
 
 			Scene.AddObject(Player);
 			Player.Room = frontStreet;

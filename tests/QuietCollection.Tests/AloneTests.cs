@@ -336,6 +336,25 @@ namespace QuietCollection.Tests
 		}
 
 		[Fact]
+		public void ThePorchLadderLeadsUpToTheWallAboveThePorch()
+		{
+			Play();
+			Ladder ladder = At<Ladder>("Backyard");
+			Key(KeyCode.Z);
+			Room porch = G.GetRoom("Porch");
+			Place(porch, porch.StartX + PixGame.PixelScale * 100);
+			Key(KeyCode.Z, 60);
+			At(ladder);
+			Key(KeyCode.X);
+			Key(KeyCode.X);
+			Assert.Same(G.GetRoom("WallOutsideFront"), Here);
+			Assert.True(Screen.ShowsImage("HouseWallFront"));
+			UnityPlayer.RunFrames(150, KeyCode.LeftArrow);
+			Assert.Same(G.GetRoom("WallOutsideFront"), Here);
+			Assert.Equal(Here.StartX, G.Player.X);
+		}
+
+		[Fact]
 		public void TheAtticIsTooDarkToSeeAnythingWithoutALamp()
 		{
 			Play();
@@ -468,7 +487,6 @@ namespace QuietCollection.Tests
 			Key(KeyCode.Z);
 			Sprinkler sprinkler = Yard.Neighbor.Sprinkler;
 			At(sprinkler);
-			Screen.WaitFor(() => Yard.Neighbor.GetDistance(sprinkler) > PixGame.PixelScale * 30, 900);
 			Key(KeyCode.X);
 			Screen.WaitFor(() => !Yard.Neighbor.Mowing, 900);
 			TryTheBed("The kittens won't\nstop meowing!");
