@@ -1,7 +1,7 @@
 // The start: does Unity's part. Registers each scene with its host, loads "MainMenu", then reads
 // standard input line by line: a key name (Unity's KeyCode names) presses that key for one frame,
 // "hold KEY N" holds it for N frames, "wait N" runs N frames. After each line it prints the last
-// frame's text screen.
+// frame's text screen. At the end of input the player quits: the host loses focus.
 using System;
 using UnityEngine;
 
@@ -36,11 +36,11 @@ public static class Program
 			{
 				UnityPlayer.RunFrames(count);
 			}
-			else if (words[0] == "hold" && words.Length == 3 && Enum.TryParse(words[1], out key) && int.TryParse(words[2], out count))
+			else if (words[0] == "hold" && words.Length == 3 && Enum.IsDefined(typeof(KeyCode), words[1]) && Enum.TryParse(words[1], out key) && int.TryParse(words[2], out count))
 			{
 				UnityPlayer.RunFrames(count, key);
 			}
-			else if (words.Length == 1 && Enum.TryParse(words[0], out key))
+			else if (words.Length == 1 && Enum.IsDefined(typeof(KeyCode), words[0]) && Enum.TryParse(words[0], out key))
 			{
 				UnityPlayer.Press(key);
 			}
@@ -51,6 +51,7 @@ public static class Program
 			}
 			Console.Write(TextScreen.Print());
 		}
+		UnityPlayer.Quit();
 		return 0;
 	}
 }

@@ -96,7 +96,6 @@ namespace AloneXmas
 			AddSound("SantaCollapse");
             AddSound("DogHowl");
             AddSound("SleighBells");
-            AddSound("Bounce");
 				
 			// Input must be set up before the states that read it are added.
 			ConfigureInput();

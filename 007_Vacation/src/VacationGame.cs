@@ -81,7 +81,6 @@ namespace Vacation
             AddSound("CoinInsert");
             AddSound("DoorUnlock");
             AddSound("PhoneDial");
-            AddSound("Click");
             
             ArcadeGameState.ArcadePixelScale = 2;
             // The arcade particle system uses the arcade scale, not the main PixelScale, and holds

@@ -122,11 +122,6 @@ namespace PixelEngine
 		{
 			return random.Next(max);
 		}
-
-		public int Next(int min, int max)
-		{
-			return random.Next(min, max);
-		}
 	}
 
 	/// <summary>
@@ -289,13 +284,6 @@ namespace PixelEngine
 			values[key] = value.ToString();
 		}
 
-		public static int GetInt(string key)
-		{
-			int value = 0;
-			TryGetInt(key, ref value);
-			return value;
-		}
-
 		/// <summary>Reads the save file again, dropping what was not saved.</summary>
 		public static void Load()
 		{
@@ -314,23 +302,6 @@ namespace PixelEngine
 			string text;
 			int parsed;
 			if (values.TryGetValue(key, out text) && int.TryParse(text, out parsed))
-			{
-				value = parsed;
-				return true;
-			}
-			return false;
-		}
-
-		public static void SetFloat(string key, float value)
-		{
-			values[key] = value.ToString(System.Globalization.CultureInfo.InvariantCulture);
-		}
-
-		public static bool TryGetFloat(string key, ref float value)
-		{
-			string text;
-			float parsed;
-			if (values.TryGetValue(key, out text) && float.TryParse(text, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out parsed))
 			{
 				value = parsed;
 				return true;

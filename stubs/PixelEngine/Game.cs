@@ -229,7 +229,6 @@ namespace PixelEngine
 		readonly List<PixGameState> stateStack = new List<PixGameState>();
 		readonly Dictionary<string, PixImage> images = new Dictionary<string, PixImage>();
 		readonly Dictionary<string, PixFont> fonts = new Dictionary<string, PixFont>();
-		readonly HashSet<string> sounds = new HashSet<string>();
 		readonly List<PixScene> scenes = new List<PixScene>();
 		readonly int deviceWidth, deviceHeight;
 		bool sceneDrawn;
@@ -591,9 +590,9 @@ namespace PixelEngine
 
 		public PixFont DefaultFont { get; set; }
 
+		/// <summary>A sound is a name here: there is nothing to load, and any name plays.</summary>
 		public void AddSound(string name)
 		{
-			sounds.Add(name);
 		}
 
 		public void PlaySound(string name)
@@ -613,10 +612,6 @@ namespace PixelEngine
 
 		public PixSoundInstance StartSound(string name, bool loop, float volume)
 		{
-			if (!sounds.Contains(name))
-			{
-				throw new KeyNotFoundException("No sound \"" + name + "\" was added.");
-			}
 			return new PixSoundInstance(name, loop, volume);
 		}
 

@@ -6,9 +6,7 @@ namespace PixelEngine
 {
 	public enum SCALE_TYPE
 	{
-		_ALL_,
-		_WIDTH_,
-		_HEIGHT_
+		_ALL_
 	}
 
 	/// <summary>
@@ -52,6 +50,15 @@ namespace PixelEngine
 			if (Game != null)
 			{
 				Game.RunFrame(Time.deltaTime);
+			}
+		}
+
+		/// <summary>Unity's call when the program loses or gets focus: losing it, the game loses control.</summary>
+		void OnApplicationFocus(bool focus)
+		{
+			if (!focus)
+			{
+				Game.LostControl();
 			}
 		}
 

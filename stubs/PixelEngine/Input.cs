@@ -12,12 +12,13 @@ namespace PixelEngine
 	public enum PixInputKey
 	{
 		Left, Right, Up, Down, Enter, Space, Escape, Tab, Home, Backspace,
-		A, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z
+		P, R, X, Y, Z
 	}
 
 	public abstract class InputMapping
 	{
-		internal abstract bool IsDown();
+		/// <summary>Down now, or (before) in the frame before.</summary>
+		internal abstract bool IsDown(bool before);
 	}
 
 	public class KeyMapping : InputMapping
@@ -47,11 +48,17 @@ namespace PixelEngine
 			get { return keys.Length > 0 ? keys[0].ToString() : null; }
 		}
 
-		internal override bool IsDown()
+		/// <summary>Down in the keyboard's frame before: held on, or let go this frame.</summary>
+		internal static bool WasDown(KeyCode key)
+		{
+			return UnityEngine.Input.GetKeyUp(key) || (UnityEngine.Input.GetKey(key) && !UnityEngine.Input.GetKeyDown(key));
+		}
+
+		internal override bool IsDown(bool before)
 		{
 			foreach (KeyCode key in keys)
 			{
-				if (UnityEngine.Input.GetKey(key))
+				if (before ? WasDown(key) : UnityEngine.Input.GetKey(key))
 				{
 					return true;
 				}
@@ -70,7 +77,7 @@ namespace PixelEngine
 			Buttons = buttons;
 		}
 
-		internal override bool IsDown()
+		internal override bool IsDown(bool before)
 		{
 			return false;
 		}
@@ -78,7 +85,8 @@ namespace PixelEngine
 
 	/// <summary>
 	/// Named actions: each name has mappings (keys, buttons) or is an alias of another name, and
-	/// can be pressed by on-screen touch buttons. Clicked means it went down this frame.
+	/// can be pressed by on-screen touch buttons. Clicked means it went down this frame; the frame
+	/// before is the keyboard's, so a key held over a scene load is not a new press.
 	/// </summary>
 	public class PixInputManager
 	{
@@ -154,7 +162,6 @@ namespace PixelEngine
 		public void Update(float secondsElapsed)
 		{
 			downBefore.Clear();
-			downBefore.UnionWith(downNow);
 			downNow.Clear();
 			touchPressed.Clear();
 			touchPressed.UnionWith(touchPressedNext);
@@ -163,20 +170,27 @@ namespace PixelEngine
 			{
 				foreach (InputMapping mapping in mappings[name])
 				{
-					if (mapping.IsDown())
+					if (mapping.IsDown(false))
 					{
 						downNow.Add(name);
+					}
+					if (mapping.IsDown(true))
+					{
+						downBefore.Add(name);
 					}
 				}
 			}
 			consumed.RemoveWhere(name => !downNow.Contains(name));
-			anyKeyDownBefore = anyKeyDown;
-			anyKeyDown = false;
+			anyKeyDown = anyKeyDownBefore = false;
 			foreach (KeyCode key in Enum.GetValues(typeof(KeyCode)))
 			{
 				if (key != KeyCode.None && UnityEngine.Input.GetKey(key))
 				{
 					anyKeyDown = true;
+				}
+				if (key != KeyCode.None && KeyMapping.WasDown(key))
+				{
+					anyKeyDownBefore = true;
 				}
 			}
 		}
@@ -321,6 +335,5 @@ namespace PixelEngine
 	{
 		public EPixGestureType GestureType { get; set; }
 		public Vector2 Position { get; set; }
-		public Vector2 Delta { get; set; }
 	}
 }

@@ -245,11 +245,6 @@ namespace PixelEngine
 			}
 		}
 
-		public int FreeCount
-		{
-			get { return free.Count; }
-		}
-
 		public T ObtainObject()
 		{
 			T obj = free.Count > 0 ? free.Pop() : new T();

@@ -505,11 +505,6 @@ namespace PixelEngine
 			set { Image = value; }
 		}
 
-		public int FrameCount
-		{
-			get { return Math.Max(1, (Image.Width / Math.Max(1, FrameWidth)) * (Image.Height / Math.Max(1, FrameHeight))); }
-		}
-
 		/// <summary>What the text screen shows: the image and the sequence playing.</summary>
 		public string DrawName
 		{
@@ -545,11 +540,6 @@ namespace PixelEngine
 		{
 			PixSequence source = sequences[sourceName];
 			sequences[name] = new PixSequence { Name = name, Frames = source.Frames, AnimationSpeed = source.AnimationSpeed, Loop = source.Loop, Mirrored = !source.Mirrored, FrameAction = source.FrameAction };
-		}
-
-		public bool HasSequence(string name)
-		{
-			return sequences.ContainsKey(name);
 		}
 
 		/// <summary>Plays a sequence from its start; the one already playing goes on.</summary>

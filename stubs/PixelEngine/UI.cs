@@ -1015,16 +1015,6 @@ namespace PixelEngine
 			UpdateWhenPaused = true;
 		}
 
-		public bool PopupShowing
-		{
-			get { return popups.Count > 0; }
-		}
-
-		public UIElement TopPopup
-		{
-			get { return popups.Count > 0 ? popups[popups.Count - 1] : null; }
-		}
-
 		protected override UIElement InputElement
 		{
 			get { return popups.Count > 0 ? popups[popups.Count - 1] : Element; }
@@ -1059,6 +1049,7 @@ namespace PixelEngine
 			}
 			PixGame.InputManager.ClearPressed();
 			popups.Add(popup);
+			popup.Visible = true;
 		}
 
 		/// <summary>Closes the popup on top.</summary>
@@ -1066,18 +1057,23 @@ namespace PixelEngine
 		{
 			if (popups.Count > 0)
 			{
-				popups.RemoveAt(popups.Count - 1);
+				ClosePopup(popups[popups.Count - 1]);
 			}
 		}
 
+		/// <summary>A popup closed is hidden.</summary>
 		public void ClosePopup(UIElement popup)
 		{
 			popups.Remove(popup);
+			popup.Visible = false;
 		}
 
 		public void CloseAllPopups()
 		{
-			popups.Clear();
+			while (popups.Count > 0)
+			{
+				ClosePopup();
+			}
 		}
 
 		/// <summary>A state taken off the stack takes its popups with it.</summary>

@@ -15,10 +15,7 @@ namespace UnityEngine
 	public enum RuntimePlatform
 	{
 		LinuxPlayer,
-		WindowsPlayer,
-		OSXPlayer,
-		Android,
-		IPhonePlayer
+		Android
 	}
 
 	public static class Application
@@ -75,12 +72,8 @@ namespace UnityEngine
 
 	public enum KeyCode
 	{
-		None, Backspace, Tab, Return, Escape, Space, Delete,
-		Alpha0, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9,
-		A, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
-		UpArrow, DownArrow, RightArrow, LeftArrow, Insert, Home, End, PageUp, PageDown,
-		F1, F2, F3, F4, F5, F6, F7, F8, F9, F10, F11, F12,
-		LeftShift, RightShift, LeftControl, RightControl, LeftAlt, RightAlt, KeypadEnter
+		None, Backspace, Tab, Return, Escape, Space, P, R, X, Y, Z,
+		UpArrow, DownArrow, RightArrow, LeftArrow, Home
 	}
 
 	/// <summary>The keyboard: keys held now and in the frame before.</summary>
@@ -186,11 +179,6 @@ namespace UnityEngine
 
 		public static string SceneName { get; private set; }
 
-		public static MonoBehaviour Host
-		{
-			get { return host; }
-		}
-
 		public static void RegisterScene(string name, Type hostType)
 		{
 			scenes[name] = hostType;
@@ -222,14 +210,14 @@ namespace UnityEngine
 			Call("Start");
 		}
 
-		static void Call(string message)
+		static void Call(string message, params object[] args)
 		{
 			for (Type type = host.GetType(); type != null; type = type.BaseType)
 			{
-				MethodInfo method = type.GetMethod(message, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly, null, Type.EmptyTypes, null);
+				MethodInfo method = type.GetMethod(message, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly, null, Type.GetTypeArray(args), null);
 				if (method != null)
 				{
-					method.Invoke(host, null);
+					method.Invoke(host, args);
 					return;
 				}
 			}
@@ -259,6 +247,15 @@ namespace UnityEngine
 			for (int i = 0; i < count; i++)
 			{
 				RunFrame(keys);
+			}
+		}
+
+		/// <summary>The player quits the program: the host loses focus.</summary>
+		public static void Quit()
+		{
+			if (host != null)
+			{
+				Call("OnApplicationFocus", false);
 			}
 		}
 

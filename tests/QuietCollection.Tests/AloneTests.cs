@@ -442,6 +442,18 @@ namespace QuietCollection.Tests
 			Assert.True(Screen.Shows("Quiet, Please!"));
 		}
 
+		[Fact]
+		public void ReturnHeldOverTheLoadFromMainMenuLeavesTheCollectionMenuShowing()
+		{
+			Play();
+			Key(KeyCode.Escape);
+			Key(KeyCode.UpArrow);
+			UnityPlayer.RunFrames(2, KeyCode.Return);
+			UnityPlayer.RunFrames(70);
+			Assert.Equal("MainMenu", UnityPlayer.SceneName);
+			Assert.True(Screen.Shows("Quiet, Please! [yellow]"));
+		}
+
 		static void TryTheBed(string answer)
 		{
 			At<Bed>("Bedroom");

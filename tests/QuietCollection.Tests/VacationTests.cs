@@ -311,8 +311,8 @@ namespace QuietCollection.Tests
 			Assert.True(Screen.ShowsImage("BeachTowel"));
 		}
 
-		[Fact]
-		public void TheGumPatchesTheRaftThatRowsToTheBobberForDadsFishingLine()
+		/// <summary>Takes the raft from the trash to the water, and patches its hole with the girl's gum.</summary>
+		static void PatchTheRaft()
 		{
 			StartInTown("Intro", "Intro2", "NeighborGone", "TowelInPlace");
 			Enter("BeachFront", 44);
@@ -331,6 +331,12 @@ namespace QuietCollection.Tests
 			Assert.IsType<Gum>(Player.Item);
 			WalkTo(Find<RaftItem>());
 			Press(KeyCode.Z);
+		}
+
+		[Fact]
+		public void TheGumPatchesTheRaftThatRowsToTheBobberForDadsFishingLine()
+		{
+			PatchTheRaft();
 			Assert.True(PixSaveState.HasKey("PatchedRaft"));
 			Press(KeyCode.X);
 			Press(KeyCode.X);
@@ -350,6 +356,15 @@ namespace QuietCollection.Tests
 			Press(KeyCode.Z);
 			Assert.IsType<FishingLineItem>(Player.Item);
 			Assert.True(Screen.Shows("too busy with that"));
+		}
+
+		[Fact]
+		public void QuittingSavesTheRaftPatchedSinceTheLastSave()
+		{
+			PatchTheRaft();
+			UnityPlayer.Quit();
+			StartAgain();
+			Assert.True(Find<Raft>().Patched);
 		}
 
 		[Fact]
