@@ -94,10 +94,14 @@ namespace Vacation
         }
 
         /// <summary>
-        /// Drops the won mouse out of the machine.
+        /// Drops the won mouse out of the machine, and puts the toy back where the game first
+        /// lays it, so the next opening is a new round.
         /// </summary>
         public void DisperseMouse()
         {
+            MouseInJaw toy = JawGame.Instance.Mouse;
+            toy.X = JawGame.Instance.ArcadeScreenRectangle.Right - JawGame.PixelScale * 40;
+            toy.Y = JawGame.Instance.BaseY - toy.Height;
             var mouse = new Mouse();
             mouse.X = MidX;
             Room.AddObject(mouse, Room.FloorMid);

@@ -47,7 +47,7 @@ namespace Vacation
             badger.DX = PixGame.InputManager.GetAxis("MoveLeftRight") * ArcadePixelScale * 100;
             badger.X = PixUtil.Clamp(badger.X, ArcadeScreenRectangle.X, ArcadeScreenRectangle.Right - badger.Width);
 
-            // A grub every second and a half, falling faster as the score grows.
+            // A grub every second and a half, falling at one speed.
             dropSeconds -= secondsElapsed;
             if (dropSeconds < 0)
             {
@@ -56,7 +56,7 @@ namespace Vacation
                 grub.SetCollisionGroup("BadgerGrub");
                 grub.X = ArcadeScreenRectangle.X + PixGame.Random.Next() * (ArcadeScreenRectangle.Width - grub.Width);
                 grub.Y = ArcadeScreenRectangle.Y;
-                grub.DY = ArcadePixelScale * (40 + Score / 10);
+                grub.DY = ArcadePixelScale * 40;
                 scene.AddObject(grub);
                 dropSeconds = 1.5f;
             }

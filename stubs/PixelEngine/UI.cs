@@ -661,13 +661,13 @@ namespace PixelEngine
 		}
 	}
 
-	/// <summary>One answer of a dialog: its button's text, the input that picks it, what it does.</summary>
+	/// <summary>One answer of a dialog: its button's text, the input that picks it, what it does; it closes the dialog unless told not to.</summary>
 	public class DialogInput
 	{
 		public string Text { get; set; }
 		public string ButtonName { get; set; }
 		public Action Action { get; set; }
-		public bool CloseOnInput { get; set; }
+		public bool CloseOnInput { get; set; } = true;
 	}
 
 	/// <summary>A row of dialog buttons that answers their inputs.</summary>

@@ -742,6 +742,18 @@ namespace QuietCollection.Tests
 		}
 
 		[Fact]
+		public void QuittingMidGameLeavesTheGameOverScreenWithoutTheQuestion()
+		{
+			PlayCabinet<CabinetFaceInvaders>();
+			InsertToken();
+			Press(KeyCode.Escape);
+			Assert.True(Screen.Shows("Are you sure you want to quit playing?"));
+			Press(KeyCode.Y);
+			Assert.False(InvaderGame.Instance.InGame);
+			Assert.True(Screen.Shows("Game Over") && !Screen.Shows("Are you sure"));
+		}
+
+		[Fact]
 		public void KarateRunsFightsBreaksAndEnds()
 		{
 			PlayCabinet<CabinetKarate>();
@@ -765,7 +777,7 @@ namespace QuietCollection.Tests
 		}
 
 		[Fact]
-		public void TheClawDropsTheToyMouseInTheHoleAndTheCabinetGivesTheWindUpMouse()
+		public void TheClawDropsTheToyMouseInTheHoleAndTheCabinetGivesTheWindUpMouseOnce()
 		{
 			PlayCabinet<CabinetJaw>();
 			JawGame game = JawGame.Instance;
@@ -792,6 +804,11 @@ namespace QuietCollection.Tests
 			WalkTo(Find<Mouse>());
 			Press(KeyCode.Z);
 			Assert.IsType<Mouse>(Player.Item);
+			int mice = InGame.Instance.Scene.Objects.OfType<Mouse>().Count();
+			Press(KeyCode.X);
+			Assert.Same(game, PixGame.Instance.CurrentGameState);
+			Press(KeyCode.Escape);
+			Assert.Equal(mice, InGame.Instance.Scene.Objects.OfType<Mouse>().Count());
 		}
 
 		/// <summary>Steers the badger under the lowest grub until one is caught.</summary>
