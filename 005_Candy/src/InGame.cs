@@ -152,7 +152,8 @@ namespace Candy
 			AddNeighbor(neighborYard, new NeighborLady(), new CandyDoorbell("Sarah", "NeighborDoor"));
 			neighborYard.AddObject(new SimpleObject("YardPumpkin"), ps * 80, neighborYard.FloorMid);
 			PutAt(neighborYard, new Saber() { Gravity = 0 }, 82, neighborYard.FloorMid - ps * 4);
-			PutAt(neighborYard, new Bat(), 100, neighborYard.FloorMid);
+			if (!PixSaveState.HasKey("BatOnCar"))
+				PutAt(neighborYard, new Bat(), 100, neighborYard.FloorMid);
 
 			CandyRoom peabodyYard = AddCandyRoom("PeabodyFrontYard", -2, 0, true);
 			peabodyYard.AddLeftExit();
@@ -310,13 +311,18 @@ namespace Candy
 
 			WaterPistol = new WaterPistol();
 			InWorld(WaterPistol);
+			// A made item taken out of the wardrobe and not used up is in her room again.
+			List<string> restored = new List<string>();
 			foreach (WardrobeRecipe recipe in WardrobeRecipe.Recipes)
 			{
-				if (recipe.ProducedItem != null)
-					wardrobeItems.Add(recipe.ProducedItem);
+				WardrobeItem made = recipe.ProducedItem;
+				if (made != null && InWorld(made) && PixSaveState.HasKey("Created" + made.Name) && !restored.Contains(made.Name))
+				{
+					restored.Add(made.Name);
+					bedroom.AddObject(made, ps * 50, bedroom.FloorMid);
+				}
 			}
 			// Whatever was in the wardrobe is there again.
-			List<string> restored = new List<string>();
 			foreach (WardrobeItem item in wardrobeItems)
 			{
 				if (PixSaveState.HasKey("InWardrobe" + item.Name) && !restored.Contains(item.Name))
@@ -372,6 +378,7 @@ namespace Candy
 			if (menuButton != null) menuButton.Visible = false;
 
 			CameraFocusEntity = null;
+			Player.Freeze();
 
 			Scene.AddObject(endingSequence);
 		}

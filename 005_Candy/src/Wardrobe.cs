@@ -34,7 +34,7 @@ namespace Candy
 
 			PixGame.Instance.PauseGame();
 			InGame.Instance.ShowPopup("What should I do?",
-				new DialogInput() { Text = "Items", ButtonName = "Continue", CloseOnInput = true, Action = () => InGame.Instance.ShowPopup(wardrobeUI) },
+				new DialogInput() { Text = "Items", ButtonName = "Continue", CloseOnInput = true, Action = () => { wardrobeUI.ClearSelected(); InGame.Instance.ShowPopup(wardrobeUI); } },
 				new DialogInput() { Text = "My Costume", ButtonName = "Item", CloseOnInput = true, Action = () => ShowCostumes(false) },
 				new DialogInput() { Text = "Brother's Costume", ButtonName = "VisitWebsite", CloseOnInput = true, Action = () => ShowCostumes(true) },
 				new DialogInput() { Text = "Close", ButtonName = "MenuBack", CloseOnInput = true, Action = PixGame.Instance.ResumeGame });

@@ -515,6 +515,7 @@ namespace QuietCollection.Tests
 			Assert.True(Game.PixelParticleSystem.Count > 0);
 			Assert.True(Screen.WaitFor(() => Screen.ShowsImage("GirlEatingCandy:SleepRight"), 600));
 			Assert.True(WaitFor("Candy, Please!", 600));
+			Assert.False(Shows("Ring Doorbell"));
 			Assert.True(WaitFor("Thanks for playing!", 1800));
 			Press(KeyCode.Return);
 			Assert.True(Shows("Main Menu"));
@@ -564,6 +565,11 @@ namespace QuietCollection.Tests
 			Combine(new WardrobeItem[] { new SantaHat(), new Broom(), new BlackCoat(), new Scissors(), new FishingMag() }, marked);
 			Assert.True(Shows(message));
 			Press(KeyCode.Return);
+			Press(KeyCode.Escape);
+			Press(KeyCode.X);
+			Press(KeyCode.Return);
+			Press(KeyCode.Z);
+			Assert.True(Shows("No items selected!"));
 			Assert.DoesNotContain(new[] { "Santa Hat", "Broom", "Black Coat", "Scissors", "Fishing Monthly" }, name => PixSaveState.HasKey("Removed" + name));
 		}
 
@@ -575,17 +581,7 @@ namespace QuietCollection.Tests
 			Combine(new WardrobeItem[] { Game.Scene.Objects.OfType<SantaHat>().First(), new BlackPaint() }, 0, 1);
 			Press(KeyCode.Return);
 			Press(KeyCode.Escape);
-			Press(KeyCode.Escape);
-			Press(KeyCode.UpArrow);
-			Press(KeyCode.Return, 5);
-			Assert.Equal("MainMenu", UnityPlayer.SceneName);
-
-			UnityPlayer.RunFrames(30);
-			UnityPlayer.Press(KeyCode.UpArrow);
-			UnityPlayer.Press(KeyCode.Return);
-			UnityPlayer.RunFrames(70);
-			UnityPlayer.Press(KeyCode.Return);
-			UnityPlayer.RunFrames(5);
+			LeaveAndComeBack();
 			Assert.Empty(Game.Scene.Objects.OfType<SantaHat>());
 			At<Wardrobe>("Bedroom");
 			Press(KeyCode.X);
@@ -603,6 +599,37 @@ namespace QuietCollection.Tests
 			Press(KeyCode.Y, 5);
 			Assert.Single(Game.Scene.Objects.OfType<SantaHat>());
 			Assert.False(PixSaveState.HasKey("InWardrobeBlack Hat"));
+		}
+
+		/// <summary>By the pause menu to the collection's menu, and into the game again.</summary>
+		static void LeaveAndComeBack()
+		{
+			Press(KeyCode.Escape);
+			Press(KeyCode.UpArrow);
+			Press(KeyCode.Return, 5);
+			Assert.Equal("MainMenu", UnityPlayer.SceneName);
+			UnityPlayer.RunFrames(30);
+			UnityPlayer.Press(KeyCode.UpArrow);
+			UnityPlayer.Press(KeyCode.Return);
+			UnityPlayer.RunFrames(70);
+			UnityPlayer.Press(KeyCode.Return);
+			UnityPlayer.RunFrames(5);
+		}
+
+		[Fact]
+		public void AMadeItemTakenOutOfTheWardrobeIsInHerRoomOnComingBack()
+		{
+			Start();
+			At<Wardrobe>("Bedroom");
+			Combine(new WardrobeItem[] { Game.Scene.Objects.OfType<SantaHat>().First(), new BlackPaint() }, 0, 1);
+			Press(KeyCode.Return);
+			Press(KeyCode.RightArrow);
+			Press(KeyCode.Return);
+			Press(KeyCode.Y);
+			Press(KeyCode.Escape);
+			LeaveAndComeBack();
+			At<BlackHat>("Bedroom");
+			Assert.True(Shows("Take Black Hat"));
 		}
 	}
 }
