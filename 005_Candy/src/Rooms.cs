@@ -166,7 +166,6 @@ namespace Candy
 		public Backyard()
 			: base("HouseBack", -Room.RoomWidth * 2, -10000f, "Backyard", true)
 		{
-			AddLeftExit();
 		}
 
 		public override bool HasObjectRight(float y)

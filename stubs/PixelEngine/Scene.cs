@@ -513,12 +513,12 @@ namespace PixelEngine
 
 		public void AddSequence(string name, int[] frames)
 		{
-			AddSequence(name, frames, 0, true, null);
+			AddSequence(name, frames, 0, false, null);
 		}
 
 		public void AddSequence(string name, int[] frames, float speed)
 		{
-			AddSequence(name, frames, speed, true, null);
+			AddSequence(name, frames, speed, false, null);
 		}
 
 		public void AddSequence(string name, int[] frames, float speed, bool loop)

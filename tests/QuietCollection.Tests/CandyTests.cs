@@ -485,11 +485,12 @@ namespace QuietCollection.Tests
 
 			Garage garage = (Garage)Game.GetRoom("Garage");
 			At<WallSwitch>("Garage");
-			Press(KeyCode.X, 150);
+			Press(KeyCode.X, 600);
 			Assert.True(garage.GarageDoor.Open);
 			Assert.Contains("GarageDoor", TextScreen.Sounds);
-			UnityPlayer.RunFrames(200, KeyCode.LeftArrow);
+			UnityPlayer.RunFrames(600, KeyCode.LeftArrow);
 			InRoom("Backyard");
+			Assert.Equal(Game.CurrentRoom.StartX, Girl.X, 0);
 
 			PaintingFamily painting = At<PaintingFamily>("LivingRoom");
 			for (int i = 0; i < 300000 && painting.Animation.CurrentSequence.Name == "Normal"; i++)
