@@ -134,7 +134,7 @@ namespace Alone
 	/// </summary>
 	public class AtticRight : InsideRoom
 	{
-		bool lit;
+		bool lit, trapdoorOpen;
 
 		public RoomObject Trapdoor { get; private set; }
 
@@ -159,7 +159,18 @@ namespace Alone
 
 		public void OpenTrapdoor()
 		{
+			trapdoorOpen = true;
 			Trapdoor.Animation.PlaySequence("Open");
+		}
+
+		/// <summary>The trapdoor shows closed whenever it is added, so once opened it is opened again.</summary>
+		public override void AddedToGame()
+		{
+			base.AddedToGame();
+			if (trapdoorOpen)
+			{
+				OpenTrapdoor();
+			}
 		}
 
 		/// <summary>

@@ -333,6 +333,11 @@ namespace QuietCollection.Tests
 			Key(KeyCode.X);
 			Assert.IsType<Hallway>(Here);
 			Assert.Equal(Here.FloorMid, G.Player.BoundingBox.Bottom, 0);
+
+			// Out to the porch and back in, the trapdoor still shows open.
+			Place(G.GetRoom("Porch"), ladder.X);
+			At(ladder);
+			Assert.True(Screen.ShowsImage("Trapdoor:Open"));
 		}
 
 		[Fact]
