@@ -778,7 +778,7 @@ namespace AdventureLib
 			// louder of the two doors.
 			float volume = Volume;
 
-			if (Transport(entity as MovingActor))
+			if (entity is MovingActor && Transport(entity as MovingActor))
 			{
 				if (entity is MovingActor)
 				{

@@ -82,8 +82,8 @@ namespace AdventureLib
 
         public override bool CanItemInteract(InventoryItem item)
         {
-            // key is the same thing as the unlocked item.
-            return item.Name == Key;
+            // key is the same thing as the unlocked item, and it is offered only while locked.
+            return Locked && item.Name == Key;
         }
 
         public override string GetItemInteractText(InventoryItem item)
@@ -798,7 +798,7 @@ namespace AdventureLib
 
     public class ItemContainer : InteractableEntity
     {
-        private float oldItemDepth;
+        protected float oldItemDepth;
         private int maxItemWidth = 0;
 
         private bool open = false;
@@ -1128,10 +1128,12 @@ namespace AdventureLib
         {
             Animation.PlaySequence(ClosedAnimationSequence);
             // The item stays linked as Item while closed, but it is taken out of the room so it
-            // cannot be seen or picked up.
+            // cannot be seen or picked up. Its own depth is back, for PlaceItem to save again on
+            // the next open.
             if (Item != null)
             {
                 Room.RemoveObject(Item);
+                Item.Depth = oldItemDepth;
             }
             Open = false;
             return true;

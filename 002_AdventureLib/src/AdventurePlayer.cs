@@ -278,7 +278,7 @@ namespace AdventureLib
 				// When holding an item: use it on a target if possible, refuse another pickup, or
 				// else drop it.
 				if (Item != null) {
-					if (collidingItemInteractableEntity != null && Item != null && collidingItemInteractableEntity.CanItemInteract (Item) && CanItemInteractWith (Item)) {
+					if (collidingItemInteractableEntity != null && Item != null && collidingItemInteractableEntity.CanItemInteract (Item) && CanItemInteractWith (collidingItemInteractableEntity)) {
 						collidingItemInteractableEntity.ItemInteract (Item);
 						UpdateContext ();
 					} else if (collidingItem != null && collidingItem.CanPickup ()) {

@@ -269,7 +269,7 @@ namespace AdventureLib
                 .Replace("#this#", (item.IsNamePlural && item.IsDivisible) ? "these" : "this")
                 .Replace("#that#", (item.IsNamePlural && item.IsDivisible) ? "those" : "that")
                 .Replace("#item#", item.Name)
-                .Replace("#is#", (item.IsNamePlural && item.IsDivisible) ? " are" : "is");
+                .Replace("#is#", (item.IsNamePlural && item.IsDivisible) ? "are" : "is");
         }
 
 
@@ -745,6 +745,7 @@ namespace AdventureLib
                         // one.
                         exitX = Room.StartX - Width - PixGame.PixelScale * 2;
                         nextRoom = Room.GetRoomToLeft();
+                        desiredDoor = null;
                     }
                 }
             }
@@ -759,6 +760,7 @@ namespace AdventureLib
                         curDist = dist;
                         exitX = Room.EndX + PixGame.PixelScale * 2;
                         nextRoom = Room.GetRoomToRight();
+                        desiredDoor = null;
                     }
                 }
             }

@@ -143,7 +143,7 @@ namespace AdventureLib
 			if ( AdventureGameState.Instance.CurrentRoom == null )
 				return false;
 
-			if ( this.Room.Zone != AdventureGameState.Instance.CurrentRoom.Zone )
+			if ( this.Room == null || this.Room.Zone != AdventureGameState.Instance.CurrentRoom.Zone )
 				return false;
 
 			if ( AdventureGameState.Instance.GetContainingRoom( this.Room.Zone, this.MidX, AdventureGameState.Instance.Player.MidY ) != AdventureGameState.Instance.CurrentRoom )
@@ -175,6 +175,7 @@ namespace AdventureLib
 				if ( this.textSecondsSoFar > this.textSeconds )
 				{
 					this.Speaking = false;
+					string saidText = this.TextBubble.Text.Text;
 
 					if ( this.frozeSpeaker )
 					{
@@ -185,12 +186,10 @@ namespace AdventureLib
 					// again.
 					if ( endAction != null )
 						endAction();
-				}
 
-				// Reports the line once, after it ends.
-				if ( !this.Speaking )
-				{
-					AdventureGameState.Instance.TextWasSaid( this, this.TextBubble.Text.Text );
+					// Reports the line once, after it ends, even when the end action has started
+					// a new one.
+					AdventureGameState.Instance.TextWasSaid( this, saidText );
 				}
 			}
 		}

@@ -359,7 +359,7 @@ namespace Alone
             this.Animation.AddSequence("Kid4", new int[] { 0, 1 }, 1.8f, true);
             // The six children share one sheet and differ only in frame pairs and rates, so they
             // do not move in sync.
-            this.Animation.AddSequence("Kid5", new int[] { 2, 5 }, 1.5f, true);
+            this.Animation.AddSequence("Kid5", new int[] { 2, 3 }, 1.5f, true);
             Scale = PixGame.PixelScale * 2;
         }
     }

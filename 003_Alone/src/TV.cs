@@ -70,9 +70,17 @@ namespace Alone
 		public override void RemovedFromGame()
 		{
 			base.RemovedFromGame();
+			// Static is stopped, as ResetTV does, since it is started anew on the next add.
 			if (tvSound != null)
 			{
-				tvSound.Pause();
+				if (Broken)
+				{
+					tvSound.Stop();
+				}
+				else
+				{
+					tvSound.Pause();
+				}
 				tvSound = null;
 			}
 		}

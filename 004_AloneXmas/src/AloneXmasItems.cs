@@ -506,6 +506,12 @@ namespace AloneXmas
 			backgroundImage=PixGame.Instance.GetImage("WindowBackgroundSky");
 		}
 		
+		public override void OpenWindow ()
+		{
+			base.OpenWindow ();
+			Animation.PlaySequence("Open");
+		}
+		
 		public override void Draw ()
 		{
 			base.Draw ();

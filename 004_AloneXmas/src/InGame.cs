@@ -102,6 +102,7 @@ namespace AloneXmas
 		/// </summary>
 		public void StartGame()
 		{
+			kittens.Clear();
 			Player=new AlonePlayer();
 			
 			int snowParticles=100;

@@ -76,7 +76,7 @@ namespace AloneXmas
 			}
 			while(particle.X < PixGame2D.Instance.CameraX - PixGame.PixelScale)
 			{
-				particle.X += PixGame.Instance.ScreenWidth;
+				particle.X += PixGame.Instance.ScreenWidth + PixGame.PixelScale;
 			}
 			// Velocity is occasionally re-aimed. DX falls in ±DriftDelta/2 and DY in Gravity
 			// ±DriftDelta/2. Example: DriftDelta 8 and Gravity 16 give DX −4..4 and DY 12..20.

@@ -931,9 +931,7 @@ namespace Candy
         public static void RemoveKernel(PopcornKernel kernel)
         {
             kernelPool.ReleaseObject(kernel);
-            // Uses the room of the first active kernel, which assumes the list is not empty and
-            // every kernel is in that same room.
-            activeKernels[0].Room.RemoveObject(kernel);
+            kernel.Room.RemoveObject(kernel);
             InGame.Instance.Scene.RemoveObject(kernel);
             activeKernels.Remove(kernel);
         }

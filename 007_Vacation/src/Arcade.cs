@@ -83,7 +83,8 @@ namespace Vacation
         public override void Update(float secondsElapsed)
         {
             base.Update(secondsElapsed);
-            if (ArcadeMusic != null)
+            // Full volume only while the town is played: an open cabinet has quieted it.
+            if (ArcadeMusic != null && PixGame.Instance.CurrentGameState == AdventureGameState.Instance)
             {
                 ArcadeMusic.SetVolume(1);
             }

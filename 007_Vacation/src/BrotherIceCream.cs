@@ -141,6 +141,7 @@ namespace Vacation
         private void DropIceCream()
         {
             PixSaveState.SetBool("BrotherDroppedIceCream", true);
+            PixSaveState.Save();
 
             SayText("Oops...", 1);
             this.Animation.PlaySequence("Stand");

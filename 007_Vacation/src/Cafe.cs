@@ -23,8 +23,7 @@ namespace Vacation
             AddObject(cleaningSolution, storage.Y + PixGame.PixelScale);
 
             var chairLeft = new SimpleObject("ChairLeft");
-            // This X is not offset by StartX, unlike the other props.
-            chairLeft.X = PixGame.PixelScale * 29;
+            chairLeft.X = StartX + PixGame.PixelScale * 29;
             AddObject(chairLeft, FloorMid);
 
             var table = new SimpleObject("CafeTable");

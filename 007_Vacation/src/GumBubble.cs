@@ -12,7 +12,7 @@ namespace Vacation
         {
             Animation = new PixAnimation("GumBubble");
             Animation.AddSequence("Pop", new[] { 0 }, 0, false, Pop);
-            Animation.AddSequence("Blow", new[] { 0, 1, 2 }, 1.0f, false, Blow);
+            Animation.AddSequence("Blow", new[] { 0, 1, 2 }, 1.0f, false, Pop);
             Visible = false;
         }
 
@@ -32,8 +32,7 @@ namespace Vacation
             }
             
 
-            // With Random.Next returning an int, this adds a multiple of 10 seconds to the 5
-            // second base.
+            // Random.Next() gives a fraction, so the next bubble comes 5 to 15 seconds later.
             secondsToBubble = 5.0f + (PixGame.Random.Next() * 10);
         }
 
@@ -55,9 +54,10 @@ namespace Vacation
             if (secondsToBubble < 0)
             {
                 Visible = true;
-                // Blow's completion calls Blow, and AddedToGame starts with Pop so that the first
+                // Blow's completion calls Pop, and AddedToGame starts with Pop so that the first
                 // countdown gets set.
                 Animation.PlaySequence("Blow", 0, true);
+                Blow();
                 secondsToBubble = 100;
             }
         }

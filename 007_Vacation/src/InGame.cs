@@ -381,16 +381,14 @@ namespace Vacation
 				cloud.MaxX = cloudEndX;
 				// Clouds sit 60 to 99 logical pixels above the origin, scaled to screen pixels.
 				cloud.Y = (-60 - PixGame.Random.Next(40)) * PixGame.PixelScale;
-				// Random.Next() with no bound returns an integer, so this product can be very
-				// large rather than a small fraction; change it only together with the cloud
-				// movement code.
+				// Random.Next() with no bound returns a fraction, so speed and size vary by up to
+				// 2.5 scaled pixels a second and half again.
 				cloud.DX = 2 + PixGame.Random.Next() * 2.5f * PixGame.PixelScale;
 				cloud.Width *= 1 + PixGame.Random.Next() * 0.5f;
 				cloud.Height *= 1 + PixGame.Random.Next() * 0.5f;
 				Scene.AddObject(cloud);
 
-				// The gap to the next cloud is meant to be between half and one room width, but it
-				// uses the same integer Random.Next() as the speed and size above.
+				// The gap to the next cloud is between half and one room width.
 				cloudX += Room.RoomWidth * (0.5f + PixGame.Random.Next() * 0.5f);
 				// Each cloud gets a slightly greater depth than the previous one, so no two clouds
 				// share a draw depth.

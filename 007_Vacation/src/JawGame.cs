@@ -209,7 +209,7 @@ namespace Vacation
                     // is fully spent, which forces the drop.
                     int seconds = (int)System.Math.Ceiling(timerSeconds);
 
-                    if (seconds == 0)
+                    if (seconds <= 0)
                     {
                         JawController.Trigger();
                     }

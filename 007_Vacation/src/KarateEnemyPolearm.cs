@@ -73,7 +73,9 @@ namespace Vacation
         public override void RemovedFromGame()
         {
             base.RemovedFromGame();
-            Pool.ReleaseObject(this);
+            // The easy polearm goes back to its own pool only.
+            if (!(this is KarateEnemyPolearmEasy))
+                Pool.ReleaseObject(this);
         }
 
         public override void Initialize()

@@ -171,7 +171,7 @@ namespace Vacation
             base.Update(secondsElapsed);
 
             this.colliding = false;
-            this.collideSeconds--;
+            this.collideSeconds -= secondsElapsed;
             if (this.collideSeconds < 0)
                 this.collideSeconds = 0;
 

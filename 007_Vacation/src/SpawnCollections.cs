@@ -154,11 +154,18 @@ namespace Vacation
 			}
 		}
 
+		public override void Initialize(StandardRoom room)
+		{
+			// The first spawn's gap reads percent too.
+			percent = 0.4f + Math.Max(0, 1 - KarateGame.Instance.Meters / 2000f) * 0.6f;
+			base.Initialize(room);
+		}
+
 		public override PixCollidableObject Update()
 		{
 			// Must run before base.Update because the delta getters read percent. At 0 m it gives
-			// 1.0, at 1000 m 0.7, and at 2000 m 0.4, so gaps shrink with distance.
-			percent = 0.4f + (1 - KarateGame.Instance.Meters / 2000f) * 0.6f;
+			// 1.0, at 1000 m 0.7, and from 2000 m on 0.4, so gaps shrink with distance.
+			percent = 0.4f + Math.Max(0, 1 - KarateGame.Instance.Meters / 2000f) * 0.6f;
 
 			return base.Update();
 		}

@@ -542,6 +542,7 @@ namespace QuietCollection.Tests
 			Key(KeyCode.Return);
 			Key(KeyCode.Y);
 			Assert.NotSame(oldGirl, Girl);
+			Assert.Equal(3, Game.Kittens.Count);
 			Assert.IsType<Bedroom>(Game.CurrentRoom);
 			Assert.False(AloneXmasGame.Instance.Paused);
 

@@ -304,6 +304,9 @@ namespace QuietCollection.Tests
 			Enter("HotelHallway1", 58);
 			Enter("HotelLobby", 4);
 			Assert.IsType<MainStreet2>(Player.Room);
+			GumBubble bubble = Find<GumBubble>();
+			Assert.True(Screen.WaitFor(() => bubble.Visible, 1000));
+			Assert.True(Screen.WaitFor(() => !bubble.Visible, 240));
 
 			WalkTo("Beach", 85);
 			Press(KeyCode.Z);
@@ -726,6 +729,7 @@ namespace QuietCollection.Tests
 		{
 			PlayCabinet<CabinetFaceInvaders>();
 			Assert.True(Screen.Shows("Insert Token") && Screen.ShowsImage("FaceInvadersLogo"));
+			Assert.Equal(.3f, ((Arcade)InGame.Instance.GetRoom("Arcade")).ArcadeMusic.Volume);
 			InsertToken();
 			Assert.Contains("CoinInsert", TextScreen.Sounds);
 			InvaderGame game = InvaderGame.Instance;
