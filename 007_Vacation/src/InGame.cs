@@ -381,8 +381,8 @@ namespace Vacation
 				cloud.MaxX = cloudEndX;
 				// Clouds sit 60 to 99 logical pixels above the origin, scaled to screen pixels.
 				cloud.Y = (-60 - PixGame.Random.Next(40)) * PixGame.PixelScale;
-				// Random.Next() with no bound returns a fraction, so speed and size vary by up to
-				// 2.5 scaled pixels a second and half again.
+				// Random.Next() with no bound returns a fraction from 0 to 1: the speed gains up to
+				// 2.5 scaled pixels a second, and the size up to half again.
 				cloud.DX = 2 + PixGame.Random.Next() * 2.5f * PixGame.PixelScale;
 				cloud.Width *= 1 + PixGame.Random.Next() * 0.5f;
 				cloud.Height *= 1 + PixGame.Random.Next() * 0.5f;
