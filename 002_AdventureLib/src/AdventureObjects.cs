@@ -1128,8 +1128,8 @@ namespace AdventureLib
         {
             Animation.PlaySequence(ClosedAnimationSequence);
             // The item stays linked as Item while closed, but it is taken out of the room so it
-            // cannot be seen or picked up. Its own depth is back, for PlaceItem to save again on
-            // the next open.
+            // cannot be seen or picked up. It gets its own depth back, which PlaceItem saves again
+            // on the next open.
             if (Item != null)
             {
                 Room.RemoveObject(Item);
